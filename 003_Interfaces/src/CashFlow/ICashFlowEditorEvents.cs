@@ -1,0 +1,7 @@
+namespace TorsaTo.Stash.UserInterface.CashFlow
+{
+	public interface ICashFlowEditorEvents
+	{
+        void OnCashFlowEditCancelled();
+	}
+}
