@@ -156,7 +156,7 @@ namespace TorsaTo.Stash.Library
         private decimal CalculateScheduleAmount(AccountList accounts, DateTime date, Schedule schedule)
         {
             decimal amount = 0;
-            if (schedule.AmountType == ScheduleAmountType.Static)
+            if (schedule.AmountType == ScheduleAmountType.Fixed)
             {
                 amount = schedule.Amount;
             }

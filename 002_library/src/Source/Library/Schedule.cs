@@ -416,7 +416,7 @@ namespace TorsaTo.Stash.Library
 		{
 			while (true)
 			{
-				if (_recurrenceType == ScheduleRecurrenceType.Once)
+				if (_recurrenceType == ScheduleRecurrenceType.None)
 				{
 					if (dateAfter < _begins) return _begins;
 					else return dateAfter;
@@ -768,7 +768,7 @@ namespace TorsaTo.Stash.Library
 			switch (_recurrenceType)
 			{
 				
-				case ScheduleRecurrenceType.Once:
+				case ScheduleRecurrenceType.None:
 					sret += " on " + _begins.ToString("d");
 					break;
 

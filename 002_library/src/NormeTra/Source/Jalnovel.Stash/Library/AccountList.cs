@@ -199,7 +199,7 @@ namespace TorsaTo.Stash.Library
 
 					// modify balances based on cash flow
 					command.CommandText = "SELECT AccountOut,SUM(Amount) FROM " + 
-						"CashFlow WHERE [Date]<=? GROUP BY AccountOut HAVING AccountOut <> NULL";
+						"CashFlow WHERE [Date]<=? GROUP BY AccountOut HAVING AccountOut IS NOT NULL";
 					using (OleDbDataReader reader = command.ExecuteReader())
 					{
 						while (reader.Read())
@@ -211,7 +211,7 @@ namespace TorsaTo.Stash.Library
 
 					command.CommandText = "SELECT AccountIn,SUM(Amount) FROM " + 
 						"CashFlow WHERE [Date]<=? " + 
-						"GROUP BY AccountIn HAVING AccountIn <> NULL";
+						"GROUP BY AccountIn HAVING AccountIn IS NOT NULL";
 					using (OleDbDataReader reader = command.ExecuteReader())
 					{
 						while (reader.Read())
