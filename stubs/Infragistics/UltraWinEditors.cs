@@ -190,8 +190,9 @@ namespace Infragistics.Win.UltraWinEditors
 		protected override void Parse(string text)
 		{
 			decimal value;
-			if (decimal.TryParse(text.Replace("%", "").Trim(), NumberStyles.Currency, CultureInfo.CurrentCulture, out value))
-				_value = value;
+			text = text.Replace("%", "").Trim();
+			if (text.Length == 0) _value = 0;
+			else if (decimal.TryParse(text, NumberStyles.Currency, CultureInfo.CurrentCulture, out value)) _value = value;
 		}
 		// A mask without a currency sign (e.g. a rate) shows a plain number.
 		protected override string Format() { return _value.ToString(MaskInput != null && MaskInput.IndexOf('$') < 0 ? "N2" : "C"); }
