@@ -38,6 +38,12 @@ namespace Infragistics.Win.UltraWinGrid
 		public UltraGridRow Row { get; }
 		public bool RowFilteredOut { get; set; }
 	}
+	public class DoubleClickRowEventArgs : EventArgs
+	{
+		public DoubleClickRowEventArgs(UltraGridRow row) { Row = row; }
+		public UltraGridRow Row { get; }
+	}
+	public delegate void DoubleClickRowEventHandler(object sender, DoubleClickRowEventArgs e);
 	public delegate void InitializeLayoutEventHandler(object sender, InitializeLayoutEventArgs e);
 	public delegate void InitializeRowEventHandler(object sender, InitializeRowEventArgs e);
 	public delegate void FilterRowEventHandler(object sender, FilterRowEventArgs e);
@@ -54,6 +60,7 @@ namespace Infragistics.Win.UltraWinGrid
 		public event InitializeRowEventHandler InitializeRow;
 		public event FilterRowEventHandler FilterRow;
 		public event EventHandler AfterRowActivate;
+		public event DoubleClickRowEventHandler DoubleClickRow;
 
 		public UltraGrid()
 		{
@@ -248,6 +255,12 @@ namespace Infragistics.Win.UltraWinGrid
 					e.CellStyle.Alignment = align == HAlign.Right ? DataGridViewContentAlignment.MiddleRight : align == HAlign.Center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft;
 			}
 			base.OnCellFormatting(e);
+		}
+
+		protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)
+		{
+			base.OnCellDoubleClick(e);
+			if (e.RowIndex >= 0 && DoubleClickRow != null) DoubleClickRow(this, new DoubleClickRowEventArgs((UltraGridRow)base.Rows[e.RowIndex].Tag));
 		}
 
 		internal UltraGridRow RowAt(Point point)

@@ -30,7 +30,7 @@ namespace TorsaTo.Stash.Client
 			// Error log will be a File Appender with XmlLayout format
 			try
 			{
-				XmlLayout xmlLayout = new XmlLayoutSchemaLog4j();
+				XmlLayoutBase xmlLayout = new XmlLayoutSchemaLog4j();
 				FileAppender fileAppender = new FileAppender(xmlLayout, logfile);
 				BasicConfigurator.Configure(fileAppender);
 			}

@@ -103,7 +103,9 @@ namespace TorsaTo.Stash.Library
 
     public enum ScheduleEndAccountCondition{
         TargetBalance,
-        SpecificBalance
+        Descending = TargetBalance,
+        SpecificBalance,
+        Ascending = SpecificBalance
     }
 
     public enum ScheduleAmountType
@@ -136,9 +138,13 @@ namespace TorsaTo.Stash.Library
         Daily,
         Weekly,
         Monthly,
+        MonthlyDay = Monthly,
         MonthlySpecialized,
+        MonthlyWeek = MonthlySpecialized,
         Yearly,
-        YearlySpecialized
+        YearlyDay = Yearly,
+        YearlySpecialized,
+        YearlyWeek = YearlySpecialized
     }
 
     public enum ScheduleMonthlyOrdinal
@@ -154,6 +160,7 @@ namespace TorsaTo.Stash.Library
     {
         Day,
         WeekDay,
+        Weekday = WeekDay,
         WeekendDay,
         Sunday,
         Monday,

@@ -10,7 +10,7 @@ namespace TorsaTo.Stash.UserInterface.Interfaces
 		// returns the current financial plan
         TorsaTo.Stash.Library.FinancialPlan FinancialPlan{get;}
 		// returns the current budget
-		Budget Budget{get;}
+		TorsaTo.Stash.Library.Budget Budget{get;}
 		// returns the current account list
 		AccountList AccountList{get;}
 		// event fired when budget is updated

@@ -6,6 +6,9 @@ using System.Collections.Generic;
 
 namespace TorsaTo.Stash.UserInterface.Budget
 {
+	// Stash names the namespace here, not the class TorsaTo.Stash.UserInterface.Stash
+	using Stash = TorsaTo.Stash;
+
 	internal class ItemEditor : System.Windows.Forms.UserControl
 	{
 		private System.ComponentModel.IContainer components;

@@ -23,14 +23,14 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
         private TorsaTo.Conjecture.Validation.ValidationManager m_ValidationManager;
         private TorsaTo.Conjecture.Validation.CustomValidator m_ItemValidator;
         private CashFlowEditorMode m_Mode;
-		private CashFlow                                m_Transaction;
+		private Library.CashFlow                        m_Transaction;
 		private System.Windows.Forms.Label              label6;
 		private TorsaTo.Conjecture.Validation.RequiredFieldValidator    m_DescriptionRequired;
 		protected System.EventHandler                   m_TransactionDeleted;
         private UltraToolbarsManager m_AccountsToolbars;
         private System.Windows.Forms.Panel BudgetTransactionEditor_Fill_Panel;
         private object m_Initiator;
-        private CashFlow m_OldTransaction;
+        private Library.CashFlow m_OldTransaction;
         private System.Drawing.Image m_Image;
         private Infragistics.Win.UltraWinEditors.UltraComboEditor m_Item;
         private Infragistics.Win.UltraWinEditors.UltraDateTimeEditor m_Date;
@@ -306,7 +306,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
                 m_OldTransaction = null;
                 if (m_Transaction != null)
                 {
-                    m_OldTransaction = (CashFlow)m_Transaction.Clone();
+                    m_OldTransaction = (Library.CashFlow)m_Transaction.Clone();
                 }
 				BindTransactionToForm();
                 this.ActiveControl = m_Item;
@@ -736,7 +736,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
 
 		private void Cancel()
 		{
-            Transaction = CashFlow.NewCashFlow(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename);
+            Transaction = Library.CashFlow.NewCashFlow(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename);
 			Mode = CashFlowEditorMode.Add;
             m_OldTransaction = null;
             m_Initiator = null;
@@ -798,7 +798,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
             DropDownItemChanged();
         }
 
-        internal void EditCashFlow(CashFlow cashFlow)
+        internal void EditCashFlow(Library.CashFlow cashFlow)
         {
             if (cashFlow.IsNew)
             {

@@ -47,7 +47,7 @@ namespace TorsaTo.Stash.UserInterface.Interfaces
             get { return _name; }
         }
 
-        System.Drawing.Image IStashModule.Image
+        public System.Drawing.Image Image
         {
             get { return _image; }
         }
@@ -57,7 +57,7 @@ namespace TorsaTo.Stash.UserInterface.Interfaces
             StashApplication.GetStashApplication().Plan.DisplayModule(((IStashModule)this).Name);
         }
 
-        SubCommandCollection IStashModule.SubCommands
+        public SubCommandCollection SubCommands
         {
             get { return _subCommands; }
         }

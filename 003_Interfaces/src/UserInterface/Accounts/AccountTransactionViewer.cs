@@ -12,6 +12,9 @@ using TorsaTo.Stash.UserInterface.Common;
 
 namespace TorsaTo.Stash.UserInterface.Accounts
 {
+    // CashFlow names the library's class here, not the namespace TorsaTo.Stash.UserInterface.CashFlow
+    using CashFlow = TorsaTo.Stash.Library.CashFlow;
+
     public class AccountTransactionViewer : System.Windows.Forms.UserControl
     {
         public enum DateFilterType { Month, Custom };

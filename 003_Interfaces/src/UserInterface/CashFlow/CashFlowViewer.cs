@@ -54,7 +54,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 		private CashFlowList GetCashFlowList() {
 			System.DateTime date_start;
 			System.DateTime date_end;
-			if (this._cashFlow.DateFilter == CashFlowDateFilter.Monthly) {
+			if (this._cashFlow.DateFilter == CashFlow.DateFilterType.Month) {
 				date_start = new System.DateTime(this._cashFlow.FilterYear, this._cashFlow.FilterMonth, 1);
 				date_end = new System.DateTime(this._cashFlow.FilterYear, this._cashFlow.FilterMonth, System.DateTime.DaysInMonth(this._cashFlow.FilterYear, this._cashFlow.FilterMonth));
 			}
@@ -75,7 +75,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 			Infragistics.Win.UltraWinDataSource.UltraDataRow row;
 			TorsaTo.Stash.Library.CashFlow cash_flow;
 			Item item;
-			if (this._cashFlow.FilterViewType == CashFlowViewType.List) {
+			if (this._cashFlow.FilterViewType == CashFlow.ViewType.List) {
 				data_source.Band.Columns.Add("Date", typeof(System.DateTime));
 				data_source.Band.Columns.Add("Item", typeof(string));
 				data_source.Band.Columns.Add("Description", typeof(string));
@@ -263,12 +263,12 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 		
 		private void m_CashFlow_InitializeRow(object sender, Infragistics.Win.UltraWinGrid.InitializeRowEventArgs e) {
 			Infragistics.Win.UltraWinDataSource.UltraDataRow row = ((Infragistics.Win.UltraWinDataSource.UltraDataRow)(e.Row.ListObject));
-			if (this._cashFlow.FilterViewType == CashFlowViewType.List) {
+			if (this._cashFlow.FilterViewType == CashFlow.ViewType.List) {
 			}
 		}
 		private void m_CashFlow_InitializeLayout(object sender, Infragistics.Win.UltraWinGrid.InitializeLayoutEventArgs e) {
 			if (this.m_CashFlow.DataSource == null) return;
-			if (this._cashFlow.FilterViewType == CashFlowViewType.List) {
+			if (this._cashFlow.FilterViewType == CashFlow.ViewType.List) {
 				e.Layout.Bands[0].Columns[0].Width = 150;
 				e.Layout.Bands[0].Columns[1].Width = 100;
 				e.Layout.Bands[0].Columns[2].Width = 200;
@@ -328,7 +328,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 			if (this._cashFlow == null) return;
 			if (this._cashFlow.FilterItem == null) return;
 			Infragistics.Win.UltraWinDataSource.UltraDataRow row = ((Infragistics.Win.UltraWinDataSource.UltraDataRow)(e.Row.ListObject));
-			if (this._cashFlow.FilterViewType == CashFlowViewType.List) {
+			if (this._cashFlow.FilterViewType == CashFlow.ViewType.List) {
 				TorsaTo.Stash.Library.CashFlow transaction = ((TorsaTo.Stash.Library.CashFlow)(row.Tag));
 				if (!this._cashFlow.FilterItem.Id.Equals(transaction.Item) && !this._cashFlow.FilterItem.ContainsItem(transaction.Item)) {
 					e.RowFilteredOut = true;
@@ -339,7 +339,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 			Common.GridPrintDocument doc = new Common.GridPrintDocument();
 			doc.Title = "Cash Flow";
 			string subTitle = string.Empty;
-			if (this._cashFlow.FilterViewType == CashFlowViewType.List) {
+			if (this._cashFlow.FilterViewType == CashFlow.ViewType.List) {
 				subTitle = (subTitle + "List - ");
 			}
 			else {
@@ -350,7 +350,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
             System.DateTime end;
 			System.DateTime now = System.DateTime.Now;
 			now = new System.DateTime(now.Year, now.Month, 1);
-			if (this._cashFlow.DateFilter == CashFlowDateFilter.Monthly) {
+			if (this._cashFlow.DateFilter == CashFlow.DateFilterType.Month) {
 				start = new System.DateTime(this._cashFlow.FilterYear, this._cashFlow.FilterMonth, 1);
 				end = new System.DateTime(this._cashFlow.FilterYear, this._cashFlow.FilterMonth, System.DateTime.DaysInMonth(this._cashFlow.FilterYear, this._cashFlow.FilterMonth));
 			}

@@ -62,7 +62,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
 
             DateTime start, finish;
 
-            if (_cashFlow.DateFilter == CashFlow.DateFilterTypes.Month)
+            if (_cashFlow.DateFilter == CashFlow.DateFilterType.Month)
             {
                 start = new DateTime(_cashFlow.FilterYear, _cashFlow.FilterMonth, 1);
                 finish = new DateTime(_cashFlow.FilterYear, _cashFlow.FilterMonth, DateTime.DaysInMonth(_cashFlow.FilterYear, _cashFlow.FilterMonth));
@@ -85,7 +85,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
         {
             UltraDataSource datasource = new UltraDataSource();
 
-            if (_cashFlow.FilterViewType == CashFlow.FilterViewTypes.List)
+            if (_cashFlow.FilterViewType == CashFlow.ViewType.List)
             {
                 datasource.Band.Columns.Add("Date", typeof(DateTime));
                 datasource.Band.Columns.Add("Item", typeof(string));
@@ -379,7 +379,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
 
             UltraDataRow row = (UltraDataRow) e.Row.ListObject;
 
-            if (_cashFlow.FilterViewType == CashFlow.FilterViewTypes.List)
+            if (_cashFlow.FilterViewType == CashFlow.ViewType.List)
             {
                 ScheduledCashFlow cashFlow = (ScheduledCashFlow) row.Tag;
                 if (_cashFlow.FilterItem.Id != cashFlow.Item && !_cashFlow.FilterItem.ContainsItem(cashFlow.Item) )
@@ -396,7 +396,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
             if (_schedule.DataSource == null)
                 return;
 
-            if (_cashFlow.FilterViewType == CashFlow.FilterViewTypes.List)
+            if (_cashFlow.FilterViewType == CashFlow.ViewType.List)
             {
                 e.Layout.Bands[0].Columns[0].Width = 150;
                 e.Layout.Bands[0].Columns[1].Width = 100;
@@ -449,14 +449,14 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
             p.Title = "Scheduled Cash Flow";
             string subtitle = string.Empty;
 
-            if (_cashFlow.FilterViewType == CashFlow.FilterViewTypes.List)
+            if (_cashFlow.FilterViewType == CashFlow.ViewType.List)
                 subtitle += "List - ";
             else
                 subtitle += "Totals - ";
 
             DateTime start, finish;
 
-            if (_cashFlow.DateFilter == CashFlow.DateFilterTypes.Month)
+            if (_cashFlow.DateFilter == CashFlow.DateFilterType.Month)
             {
                 start = new DateTime(_cashFlow.FilterYear, _cashFlow.FilterMonth, 1);
                 finish = new DateTime(_cashFlow.FilterYear, _cashFlow.FilterMonth, DateTime.DaysInMonth(_cashFlow.FilterYear, _cashFlow.FilterMonth));

@@ -1,0 +1,72 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using Infragistics.Win.UltraWinChart;
+
+namespace TorsaTo.Stash.UserInterface.Common
+{
+	/// <summary>
+	/// Prints a chart under its title and sub title, on one page.
+	/// </summary>
+	internal class ChartPrintDocument : PrintDocument
+	{
+		private string _title = string.Empty;
+		private string _subTitle = string.Empty;
+		private UltraChart _chart = null;
+
+		#region Properties
+
+		public string Title
+		{
+			get { return _title; }
+			set { _title = value; }
+		}
+
+		public string SubTitle
+		{
+			get { return _subTitle; }
+			set { _subTitle = value; }
+		}
+
+		public UltraChart Chart
+		{
+			get { return _chart; }
+			set { _chart = value; }
+		}
+
+		#endregion
+
+		#region Overrides
+
+		protected override void OnPrintPage(PrintPageEventArgs e)
+		{
+			base.OnPrintPage(e);
+			Graphics g = e.Graphics;
+			Rectangle bounds = e.MarginBounds;
+			float y = bounds.Top;
+
+			using (Font titleFont = new Font("Arial", 14F, FontStyle.Bold))
+			using (Font font = new Font("Arial", 9F))
+			{
+				g.DrawString(_title, titleFont, Brushes.Black, bounds.Left, y);
+				y += titleFont.GetHeight(g);
+				g.DrawString(_subTitle, font, Brushes.Black, bounds.Left, y);
+				y += font.GetHeight(g) * 2;
+			}
+
+			// the chart as it shows, scaled to the rest of the page
+			if (_chart != null && _chart.Width > 0 && _chart.Height > 0)
+			{
+				using (Bitmap image = new Bitmap(_chart.Width, _chart.Height))
+				{
+					_chart.DrawToBitmap(image, new Rectangle(0, 0, image.Width, image.Height));
+					float scale = Math.Min(bounds.Width / (float)image.Width, (bounds.Bottom - y) / image.Height);
+					g.DrawImage(image, bounds.Left, y, image.Width * scale, image.Height * scale);
+				}
+			}
+			e.HasMorePages = false;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,99 @@
+using System;
+using TorsaTo.Stash.Library;
+using TorsaTo.Stash.UserInterface.Interfaces;
+
+namespace TorsaTo.Stash.UserInterface.Data
+{
+	/// <summary>
+	/// Holds the open financial plan's data and tells the views when it changes.
+	/// </summary>
+	internal class DataManager : IData
+	{
+		private FinancialPlan _financialPlan = null;
+		private Library.Budget _budget = null;
+		private AccountList _accountList = null;
+
+		#region IData Members
+
+		public void SetFinancialPlan(FinancialPlan financialPlan)
+		{
+			if (financialPlan == null)
+			{
+				// close the plan
+				_financialPlan = null;
+				_budget = null;
+				_accountList = null;
+				return;
+			}
+
+			_budget = Library.Budget.GetBudget(financialPlan.Filename);
+			_accountList = AccountList.GetAccountList(financialPlan.Filename);
+			_financialPlan = financialPlan;
+
+			// every open view rebinds to the new plan
+			Raise(BudgetUpdated);
+			Raise(AccountListUpdated);
+			Raise(CashFlowUpdated);
+			Raise(AccountTransactionUpdated);
+		}
+
+		public FinancialPlan FinancialPlan
+		{
+			get { return _financialPlan; }
+		}
+
+		public Library.Budget Budget
+		{
+			get { return _budget; }
+		}
+
+		public AccountList AccountList
+		{
+			get { return _accountList; }
+		}
+
+		public event EventHandler BudgetUpdated;
+
+		public void OnBudgetUpdated()
+		{
+			Raise(BudgetUpdated);
+		}
+
+		public event EventHandler AccountListUpdated;
+
+		public void OnAccountListUpdated()
+		{
+			// account balances follow the plan's accounts
+			_accountList = AccountList.GetAccountList(_financialPlan.Filename);
+			Raise(AccountListUpdated);
+		}
+
+		public event EventHandler CashFlowUpdated;
+
+		public void OnCashFlowUpdated()
+		{
+			// account balances follow the plan's cash flow
+			_accountList = AccountList.GetAccountList(_financialPlan.Filename);
+			Raise(CashFlowUpdated);
+		}
+
+		public event EventHandler AccountTransactionUpdated;
+
+		public void OnAccountTransactionUpdated()
+		{
+			// account balances follow the plan's transactions
+			_accountList = AccountList.GetAccountList(_financialPlan.Filename);
+			Raise(AccountTransactionUpdated);
+		}
+
+		#endregion
+
+		private void Raise(EventHandler handler)
+		{
+			if (handler != null)
+			{
+				handler(this, EventArgs.Empty);
+			}
+		}
+	}
+}
