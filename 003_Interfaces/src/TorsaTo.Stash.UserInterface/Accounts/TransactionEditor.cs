@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using Infragistics.Win;
 using TorsaTo.Stash.Library;
 
 namespace TorsaTo.Stash.UserInterface.Accounts
