@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using TorsaTo.Stash.Library;
+using TorsaTo.Stash.UserInterface;
+using TorsaTo.Stash.UserInterface.Interfaces;
+
+namespace TorsaTo.Stash.Tests
+{
+	// Starts Stash behind the licence: the session makes StashApplication's main form itself instead of
+	// calling Run, and opens a new plan through StashApplication.OpenPlan. Each message box is noted and
+	// answered with Answer, so that none can block a test.
+	internal sealed class UiSession : IDisposable
+	{
+		public readonly string Filename = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".sfp");
+		public readonly IStashApplication Application = StashApplication.GetStashApplication();
+		public readonly MainForm Form = new MainForm();
+		public readonly List<string> Messages = new List<string>();
+		public DialogResult Answer = DialogResult.OK;
+		private readonly Timer _watcher = new Timer();
+
+		public UiSession() : this(false)
+		{
+		}
+
+		public UiSession(bool sample)
+		{
+			if (sample)
+			{
+				FinancialPlan.CreateSampleFinancialPlan(Filename);
+			}
+			else
+			{
+				FinancialPlan.CreateFinancialPlan(Filename);
+			}
+			typeof(StashApplication).GetField("_mainForm", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Application, Form);
+			_watcher.Interval = 100;
+			_watcher.Tick += delegate
+			{
+				foreach (Form open in System.Windows.Forms.Application.OpenForms)
+				{
+					if (open != Form && open.Modal)
+					{
+						Messages.Add(open.Text);
+						open.DialogResult = Answer;
+						break;
+					}
+				}
+			};
+			_watcher.Start();
+			Form.Show();
+			Application.OpenPlan(Filename);
+			DoEvents();
+		}
+
+		public IPlan Plan
+		{
+			get { return Application.Plan; }
+		}
+
+		public void DoEvents()
+		{
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		// The control of the given name and type anywhere under the root.
+		public static T Find<T>(Control root, string name) where T : Control
+		{
+			foreach (Control control in root.Controls.Find(name, true))
+			{
+				if (control is T)
+				{
+					return (T)control;
+				}
+			}
+			throw new ArgumentException("No control " + name + " under " + root.Name);
+		}
+
+		// A private field of a control, for the parts that the tests drive.
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		public void Dispose()
+		{
+			_watcher.Dispose();
+			Form.Close();
+			Form.Dispose();
+			File.Delete(Filename);
+		}
+	}
+}
