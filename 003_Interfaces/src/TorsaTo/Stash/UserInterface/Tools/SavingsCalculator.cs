@@ -651,7 +651,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
       this._calcManager.NamedReferences.Clear();
       this._calcManager.NamedReferences.Add("rate", Rate.ToString());
       this._calcManager.NamedReferences.Add("pmt", ((-1) * Pmt).ToString());
-      this._calcManager.NamedReferences.Add("pv", Pv.ToString());
+      this._calcManager.NamedReferences.Add("pv", ((-1) * Pv).ToString());
       this._calcManager.NamedReferences.Add("Fv", Fv.ToString());
 
       var result = this._calcManager.Calculate(formula);
