@@ -6,6 +6,10 @@ using System.Windows.Forms;
 using TorsaTo.Stash.Library;
 using TorsaTo.Stash.UserInterface;
 using TorsaTo.Stash.UserInterface.Interfaces;
+using Xunit;
+
+// Windows Forms on Mono allows one UI thread: test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace TorsaTo.Stash.Tests
 {
