@@ -97,10 +97,14 @@ namespace Infragistics.UltraChart.Core.Layers
 				TextRenderer.DrawText(g, title, titleFont, new Point(bounds.Left + 4, y), color);
 				y += titleFont.Height + 4;
 			}
+			// a line wider than the chart goes on under itself
+			TextFormatFlags flags = TextFormatFlags.NoPrefix | TextFormatFlags.WordBreak;
+			Size width = new Size(Math.Max(1, bounds.Width - 8), short.MaxValue);
 			foreach (string line in lines)
 			{
-				TextRenderer.DrawText(g, line, font, new Point(bounds.Left + 4, y), color, TextFormatFlags.NoPrefix);
-				y += font.Height + 2;
+				Size size = TextRenderer.MeasureText(g, line, font, width, flags);
+				TextRenderer.DrawText(g, line, font, new Rectangle(new Point(bounds.Left + 4, y), size), color, flags);
+				y += size.Height + 2;
 			}
 		}
 	}

@@ -29,6 +29,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis
 		{
 			// Required designer method.
 			InitializeComponent();
+			((Infragistics.Win.UltraWinToolbars.ComboBoxTool)this.m_Toolbars.Tools["Choose Analysis"]).ToolValueChanged += new Infragistics.Win.UltraWinToolbars.ToolEventHandler(this.AnalysisCombo_ToolValueChanged);
 
 			// Set the image.
 			this.m_Header.Appearance.Image = this.Image;
@@ -50,9 +51,11 @@ namespace TorsaTo.Stash.UserInterface.Analysis
 		private void BindAnalysis()
 		{
 			System.Collections.Specialized.StringCollection analysisItems = AnalysisManager.GetAnalysisItems();
+			Infragistics.Win.UltraWinToolbars.ComboBoxTool analysisCombo = (Infragistics.Win.UltraWinToolbars.ComboBoxTool) this.m_Toolbars.Tools["Choose Analysis"];
 			foreach (string analysis in analysisItems)
 			{
 				this.SubCommands.Add(new SubCommand(analysis));
+				analysisCombo.ValueList.ValueListItems.Add(analysis);
 			}
 		}
 
@@ -80,6 +83,14 @@ namespace TorsaTo.Stash.UserInterface.Analysis
 			this.components = new System.ComponentModel.Container();
 			Infragistics.Win.Appearance appearance1 = new Infragistics.Win.Appearance();
 			Infragistics.Win.Appearance appearance2 = new Infragistics.Win.Appearance();
+			Infragistics.Win.UltraWinToolbars.UltraToolbar ultraToolbar1 = new Infragistics.Win.UltraWinToolbars.UltraToolbar("Analysis");
+			Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool1 = new Infragistics.Win.UltraWinToolbars.ButtonTool("<");
+			Infragistics.Win.UltraWinToolbars.ComboBoxTool comboBoxTool1 = new Infragistics.Win.UltraWinToolbars.ComboBoxTool("Choose Analysis");
+			Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool2 = new Infragistics.Win.UltraWinToolbars.ButtonTool(">");
+			Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool3 = new Infragistics.Win.UltraWinToolbars.ButtonTool("<");
+			Infragistics.Win.UltraWinToolbars.ComboBoxTool comboBoxTool2 = new Infragistics.Win.UltraWinToolbars.ComboBoxTool("Choose Analysis");
+			Infragistics.Win.ValueList valueList1 = new Infragistics.Win.ValueList(0);
+			Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool4 = new Infragistics.Win.UltraWinToolbars.ButtonTool(">");
 			this.m_Header = new Infragistics.Win.Misc.UltraLabel();
 			this.m_Container = new System.Windows.Forms.Panel();
 			this._linkContainer = new System.Windows.Forms.Panel();
@@ -161,6 +172,25 @@ namespace TorsaTo.Stash.UserInterface.Analysis
 			this.m_Toolbars.DockWithinContainer = this.m_Container;
 			this.m_Toolbars.LockToolbars = true;
 			this.m_Toolbars.ShowFullMenusDelay = 500;
+			ultraToolbar1.DockedColumn = 0;
+			ultraToolbar1.DockedRow = 0;
+			ultraToolbar1.Settings.ToolDisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.TextOnlyAlways;
+			ultraToolbar1.Text = "Analysis";
+			comboBoxTool1.InstanceProps.Width = 162;
+			ultraToolbar1.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
+            buttonTool1,
+            comboBoxTool1,
+            buttonTool2});
+			this.m_Toolbars.Toolbars.AddRange(new Infragistics.Win.UltraWinToolbars.UltraToolbar[] {
+            ultraToolbar1});
+			buttonTool3.SharedProps.Caption = "<";
+			valueList1.DropDownListMinWidth = 0;
+			comboBoxTool2.ValueList = valueList1;
+			buttonTool4.SharedProps.Caption = ">";
+			this.m_Toolbars.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
+            buttonTool3,
+            comboBoxTool2,
+            buttonTool4});
 			this.m_Toolbars.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.m_Toolbars_ToolClick);
 			// 
 			// _m_Container_Toolbars_Dock_Area_Right
@@ -214,6 +244,9 @@ namespace TorsaTo.Stash.UserInterface.Analysis
 		// When a new analysis item is selected, show the appropriate panel.
 		internal void ChangeAnalysis(string analysis)
 		{
+			// Keep the drop down on the analysis shown.
+			((Infragistics.Win.UltraWinToolbars.ComboBoxTool) this.m_Toolbars.Tools["Choose Analysis"]).Value = analysis;
+
 			// Hide all the analysis controls.
 			foreach (Control control in m_AnalysisControls.Values)
 			{
@@ -255,6 +288,11 @@ namespace TorsaTo.Stash.UserInterface.Analysis
 			{
 				analysisCombo.SelectedIndex -= 1;
 			}
+		}
+
+		private void AnalysisCombo_ToolValueChanged(object sender, Infragistics.Win.UltraWinToolbars.ToolEventArgs e)
+		{
+			this.ChangeAnalysis((string) ((Infragistics.Win.UltraWinToolbars.ComboBoxTool) e.Tool).Value);
 		}
 
 		public override void OnSubCommandClicked(SubCommandEventArgs args)

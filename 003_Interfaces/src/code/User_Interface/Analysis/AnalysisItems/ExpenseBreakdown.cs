@@ -120,7 +120,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
       else if (breakdown.TotalScheduled == 0 && breakdown.Count == 0)
       {
         m_Chart.Hide();
-        _ErrorLabel.Text = "There is no data available for the criteria you have chosen, you may have no data entered or nothing scheduled in Income for the current month.";
+        _ErrorLabel.Text = "There is no data available for the criteria you have chosen, you may have no data entered or nothing scheduled in Expenses for the current month.";
         _ErrorLabel.Show();
         return;
       }
@@ -138,7 +138,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
         if (!found)
         {
           m_Chart.Hide();
-          _ErrorLabel.Text = "There is no data available for the criteria you have chosen, you may have no data entered or nothing scheduled in Income for the current month.";
+          _ErrorLabel.Text = "There is no data available for the criteria you have chosen, you may have no data entered or nothing scheduled in Expenses for the current month.";
           _ErrorLabel.Show();
           return;
         }
