@@ -259,6 +259,12 @@ namespace Infragistics.Win.UltraWinEditors
 			get { return base.DropDownStyle == ComboBoxStyle.DropDownList ? DropDownStyle.DropDownList : DropDownStyle.DropDown; }
 			set { base.DropDownStyle = value == DropDownStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
 		}
+		// An index past the items (a list not filled yet) selects nothing.
+		public new int SelectedIndex
+		{
+			get { return base.SelectedIndex; }
+			set { base.SelectedIndex = value < Items.Count ? value : -1; }
+		}
 		public new ValueListItem SelectedItem
 		{
 			get { return (ValueListItem)base.SelectedItem; }

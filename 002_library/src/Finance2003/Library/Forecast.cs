@@ -169,7 +169,6 @@ namespace TorsaTo.Stash.Library
                     accountBalance *= -1;
                 }
                 amount = Math.Round(accountBalance * (schedule.Amount));
-                amount = decimal.MaxValue;
                 if (schedule.AmountAccountCondition < 0)
                 {
                     if (accountBalance > 0) amount = 0;

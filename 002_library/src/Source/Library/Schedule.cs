@@ -476,7 +476,6 @@ namespace TorsaTo.Stash.Library
 					if (dateAfter.Date < _begins.Date) return _begins.Date;
 					else if (dateAfter.Date == _begins.Date)
 					{
-						dateAfter = dateAfter.AddDays(1);
 						DateTime dt = new DateTime(dateAfter.Year, dateAfter.Month, 1);
 						dt = dt.AddMonths(_recurrenceFrequency);
 
@@ -724,7 +723,7 @@ namespace TorsaTo.Stash.Library
 								break;
 						}
 
-						if (balanceDate <= dateAfter.Date)
+						if (balanceDate <= dateAfter.Date.AddDays(-1))
 						{
 							//Not found because exist in the past (or the day that they requested)
 							//So try the next recurrence

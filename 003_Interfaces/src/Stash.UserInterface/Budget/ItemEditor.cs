@@ -44,6 +44,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			{
 				Infragistics.Win.Resources.Customizer.SetCustomizedString( "TabManagerTabListButton", "Schedules" );
 				StashApplication.GetStashApplication().Plan.Data.BudgetUpdated += new System.EventHandler(this.Data_BudgetUpdated);
+				this.BindItems();
 			}
 		}
 
@@ -321,7 +322,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 
 		private void OnDelete()
 		{
-			_item.Delete();
+			_originalParent.Items.Remove(_item);
 			// Save the node
 			StashApplication.GetStashApplication().Plan.Data.Budget.Save();
 			// disappear the form
