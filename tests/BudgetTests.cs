@@ -205,6 +205,19 @@ namespace TorsaTo.Stash.Tests
 		{
 			using (UiSession session = Open("Salary", 1000m))
 			{
+				// refused while cash flow uses the item
+				Item salary = session.Plan.Data.Budget.Income.Items[0];
+				Library.CashFlow cashFlow = Library.CashFlow.NewCashFlow(session.Filename);
+				cashFlow.Item = salary.Id;
+				cashFlow.Amount = 10m;
+				cashFlow.Save();
+				Click(session, "Edit Item", "Salary");
+				Press(session, "_delete");
+				Assert.Contains("Unable to delete item...", session.Messages);
+				Assert.NotNull(Totals(session, "Salary"));
+
+				cashFlow.Delete();
+				cashFlow.Save();
 				Click(session, "Edit Item", "Salary");
 				Press(session, "_delete");
 				Assert.Null(Totals(session, "Salary"));

@@ -322,6 +322,12 @@ namespace TorsaTo.Stash.UserInterface.Budget
 
 		private void OnDelete()
 		{
+			// make sure that no cash flow uses the item
+			if (_item.CanBeDeleted(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename) == false)
+			{
+				MessageBox.Show("The item could not be deleted because it is being used.\nYou should check cash flow and first make sure that none is entered for this item.", "Unable to delete item...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
 			_originalParent.Items.Remove(_item);
 			// Save the node
 			StashApplication.GetStashApplication().Plan.Data.Budget.Save();
