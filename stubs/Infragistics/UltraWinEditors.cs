@@ -203,7 +203,11 @@ namespace Infragistics.Win.UltraWinEditors
 		public event EventHandler AfterCloseUp;
 		public event EventHandler AfterExitEditMode;
 
-		public UltraDateTimeEditor() { Format = DateTimePickerFormat.Short; }
+		public UltraDateTimeEditor()
+		{
+			Format = DateTimePickerFormat.Short;
+			DropDown += Editor_DropDown;
+		}
 
 		public Appearance Appearance { get; set; }
 		public char PromptChar { get; set; }
@@ -220,11 +224,21 @@ namespace Infragistics.Win.UltraWinEditors
 		// The picker holds nothing but dates.
 		public bool IsDateValid { get { return true; } }
 		public void SelectAll() { Focus(); }
+		// Mono's picker raises DropDown without OnDropDown, and no CloseUp: its calendar hands the focus back when it closes.
+		private void Editor_DropDown(object sender, EventArgs e) { _droppedDown = true; }
+		protected override void OnGotFocus(EventArgs e)
+		{
+			base.OnGotFocus(e);
+			if (_droppedDown) OnCloseUp(e);
+		}
 		protected override void OnCloseUp(EventArgs e)
 		{
 			base.OnCloseUp(e);
+			if (!_droppedDown) return;
+			_droppedDown = false;
 			if (AfterCloseUp != null) AfterCloseUp(this, e);
 		}
+		private bool _droppedDown;
 		protected override void OnLeave(EventArgs e)
 		{
 			base.OnLeave(e);
