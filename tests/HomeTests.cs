@@ -14,9 +14,6 @@ using TorsaTo.Stash.UserInterface;
 using TorsaTo.Stash.UserInterface.Interfaces;
 using Xunit;
 
-// The UI tests share one StashApplication, its main form and the files in Stash.LocalDataPath
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace TorsaTo.Stash.Tests
 {
 	// Answers the windows that open while an action runs, as a user would
