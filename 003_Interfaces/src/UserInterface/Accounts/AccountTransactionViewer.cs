@@ -52,6 +52,7 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 		protected override void OnLoad(System.EventArgs e)
 		{
 			base.OnLoad(e);
+			BindAccounts();
 			_monthOption.Checked = true;
 		}
 
@@ -249,13 +250,13 @@ namespace TorsaTo.Stash.UserInterface.Accounts
             _BackToAccountsTool.SharedProps.Caption = "Back to Accounts";
             _AddTransactionTool.SharedProps.Caption = "Add Transaction";
             _AddTransactionTool.SharedProps.Enabled = false;
-            _AddTransactionTool.SharedProps.Visible = false;
+            _AddTransactionTool.SharedProps.Visible = true;
             _EditTransactionTool.SharedProps.Caption = "Edit Transaction";
             _EditTransactionTool.SharedProps.Enabled = false;
-            _EditTransactionTool.SharedProps.Visible = false;
+            _EditTransactionTool.SharedProps.Visible = true;
             _DeleteTransactionTool.SharedProps.Caption = "Delete Transaction";
             _DeleteTransactionTool.SharedProps.Enabled = false;
-            _DeleteTransactionTool.SharedProps.Visible = false;
+            _DeleteTransactionTool.SharedProps.Visible = true;
             _FilterTool.SharedProps.Caption = "Filter:";
             _AccountFilterTool.SharedProps.Caption = "Account Filter";
             _ValueList1.DropDownListMinWidth = 0;

@@ -238,7 +238,7 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 			_ViewAccountTransactionsTool_1.SharedProps.Caption = "View Transactions";
 			_ViewAccountTransactionsTool_1.SharedProps.Enabled = false;
 			_AddAccountTransactionTool_1.SharedProps.Caption = "Add Transaction";
-			_AddAccountTransactionTool_1.SharedProps.Visible = false;
+			_AddAccountTransactionTool_1.SharedProps.Visible = true;
 			_PrintTool.SharedProps.Caption = "Print";
 			this.m_AccountsToolbars.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
             _AddAccountTool,
