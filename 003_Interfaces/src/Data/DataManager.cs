@@ -27,7 +27,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 			}
 
 			_budget = Library.Budget.GetBudget(financialPlan.Filename);
-			_accountList = AccountList.GetAccountList(financialPlan.Filename);
+			_accountList = AccountList.GetAccountList(financialPlan.Filename, DateTime.Today);
 			_financialPlan = financialPlan;
 
 			// every open view rebinds to the new plan
@@ -64,7 +64,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 		public void OnAccountListUpdated()
 		{
 			// account balances follow the plan's accounts
-			_accountList = AccountList.GetAccountList(_financialPlan.Filename);
+			_accountList = AccountList.GetAccountList(_financialPlan.Filename, DateTime.Today);
 			Raise(AccountListUpdated);
 		}
 
@@ -73,7 +73,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 		public void OnCashFlowUpdated()
 		{
 			// account balances follow the plan's cash flow
-			_accountList = AccountList.GetAccountList(_financialPlan.Filename);
+			_accountList = AccountList.GetAccountList(_financialPlan.Filename, DateTime.Today);
 			Raise(CashFlowUpdated);
 		}
 
@@ -82,7 +82,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 		public void OnAccountTransactionUpdated()
 		{
 			// account balances follow the plan's transactions
-			_accountList = AccountList.GetAccountList(_financialPlan.Filename);
+			_accountList = AccountList.GetAccountList(_financialPlan.Filename, DateTime.Today);
 			Raise(AccountTransactionUpdated);
 		}
 
