@@ -242,6 +242,13 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 
         private void m_Cancel_Click(object sender, EventArgs e)
         {
+            //a new account went into the account list when it was made; a cancelled one leaves it again
+            UserInterface.Interfaces.IData data = StashApplication.GetStashApplication().Plan.Data;
+            if (m_Mode == AccountEditorMode.Add && data.AccountList.Contains(m_Account))
+            {
+                data.AccountList.Remove(m_Account);
+            }
+
             Hide();
         }
     }
