@@ -8,7 +8,7 @@ namespace TorsaTo.Stash.UserInterface.Common
 	/// <summary>
 	/// Prints a chart under its title and sub title, on one page.
 	/// </summary>
-	internal class ChartPrintDocument : PrintDocument
+	internal class ChartPrintDocument : PagePrintDocument
 	{
 		private string _title = string.Empty;
 		private string _subTitle = string.Empty;
@@ -38,10 +38,8 @@ namespace TorsaTo.Stash.UserInterface.Common
 
 		#region Overrides
 
-		protected override void OnPrintPage(PrintPageEventArgs e)
+		protected override void DrawPage(Graphics g, PrintPageEventArgs e)
 		{
-			base.OnPrintPage(e);
-			Graphics g = e.Graphics;
 			Rectangle bounds = e.MarginBounds;
 			float y = bounds.Top;
 

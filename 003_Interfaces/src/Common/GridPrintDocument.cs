@@ -10,7 +10,7 @@ namespace TorsaTo.Stash.UserInterface.Common
 	/// <summary>
 	/// Prints a grid: the title and sub title, then the grid's rows page by page.
 	/// </summary>
-	internal class GridPrintDocument : PrintDocument
+	internal class GridPrintDocument : PagePrintDocument
 	{
 		private string _title = string.Empty;
 		private string _subTitle = string.Empty;
@@ -47,10 +47,8 @@ namespace TorsaTo.Stash.UserInterface.Common
 			_nextRow = 0;
 		}
 
-		protected override void OnPrintPage(PrintPageEventArgs e)
+		protected override void DrawPage(Graphics g, PrintPageEventArgs e)
 		{
-			base.OnPrintPage(e);
-			Graphics g = e.Graphics;
 			Rectangle bounds = e.MarginBounds;
 			float y = bounds.Top;
 
