@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Printing;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,7 +7,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using TorsaTo.Stash.Library;
 using TorsaTo.Stash.UserInterface.Accounts;
-using TorsaTo.Stash.UserInterface.Common;
 using Xunit;
 
 namespace TorsaTo.Stash.Tests
@@ -209,19 +206,8 @@ namespace TorsaTo.Stash.Tests
 				Click(viewer, "Print");
 				Assert.Equal(new[] { "Print" }, session.Messages);
 
-				// printed as the viewer prints it, onto pages kept as images
-				GridPrintDocument document = new GridPrintDocument();
-				document.Title = "Cheque Transactions";
-				document.SubTitle = viewer.FilterStart.ToShortDateString() + " - " + viewer.FilterEnd.ToShortDateString();
-				document.Grid = UiSession.Find<UltraGrid>(viewer, "m_Transactions");
-				PreviewPrintController controller = new PreviewPrintController();
-				document.PrintController = controller;
-				document.Print();
-
-				PreviewPageInfo[] pages = controller.GetPreviewPageInfo();
-				Assert.Single(pages);
 				// title, sub title, headers, the rule under them and three rows
-				Assert.Equal(7, InkedLines(pages[0].Image));
+				Assert.Equal(7, UiSession.PrintedLines(UiSession.Find<UltraGrid>(viewer, "m_Transactions")));
 			}
 		}
 
@@ -423,35 +409,6 @@ namespace TorsaTo.Stash.Tests
 				rows.Add(string.Join(" ", cells.ToArray()));
 			}
 			return rows.ToArray();
-		}
-
-		// The number of separate bands of pixel rows holding ink on a printed page.
-		private static int InkedLines(Image page)
-		{
-			using (Bitmap bitmap = new Bitmap(page.Width, page.Height))
-			{
-				using (Graphics g = Graphics.FromImage(bitmap))
-				{
-					g.Clear(Color.White);
-					g.DrawImage(page, 0, 0, page.Width, page.Height);
-				}
-				int lines = 0;
-				bool inked = false;
-				for (int y = 0; y < bitmap.Height; y++)
-				{
-					bool any = false;
-					for (int x = 0; x < bitmap.Width && !any; x++)
-					{
-						any = bitmap.GetPixel(x, y).GetBrightness() < 0.5f;
-					}
-					if (any && !inked)
-					{
-						lines++;
-					}
-					inked = any;
-				}
-				return lines;
-			}
 		}
 
 		#endregion

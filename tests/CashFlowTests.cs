@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Printing;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,7 +7,6 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using TorsaTo.Stash.Library;
 using TorsaTo.Stash.UserInterface.CashFlow;
-using TorsaTo.Stash.UserInterface.Common;
 using Xunit;
 using CashFlowModule = TorsaTo.Stash.UserInterface.CashFlow.CashFlow;
 
@@ -130,8 +127,8 @@ namespace TorsaTo.Stash.Tests
 				Assert.Equal(new[] { "Print", "Print" }, session.Messages);
 
 				// title, sub title, headers, the rule under them and each row
-				Assert.Equal(4 + 3, InkedLines(Print(cashFlow.Actual)));
-				Assert.Equal(4 + 3, InkedLines(Print(cashFlow.Schedule)));
+				Assert.Equal(4 + 3, UiSession.PrintedLines(cashFlow.Actual));
+				Assert.Equal(4 + 3, UiSession.PrintedLines(cashFlow.Schedule));
 			}
 		}
 
@@ -415,42 +412,6 @@ namespace TorsaTo.Stash.Tests
 				rows.Add(string.Join(" ", cells.ToArray()));
 			}
 			return rows.ToArray();
-		}
-
-		// The grid printed as the viewers print it, onto one page kept as an image.
-		private static Bitmap Print(UltraGrid grid)
-		{
-			GridPrintDocument document = new GridPrintDocument();
-			document.Title = "Cash Flow";
-			document.SubTitle = "List";
-			document.Grid = grid;
-			PreviewPrintController controller = new PreviewPrintController();
-			document.PrintController = controller;
-			document.Print();
-			PreviewPageInfo[] pages = controller.GetPreviewPageInfo();
-			Assert.Single(pages);
-			return new Bitmap(pages[0].Image);
-		}
-
-		// The number of separate bands of pixel rows holding ink.
-		private static int InkedLines(Bitmap page)
-		{
-			int lines = 0;
-			bool inked = false;
-			for (int y = 0; y < page.Height; y++)
-			{
-				bool row = false;
-				for (int x = 0; x < page.Width && !row; x++)
-				{
-					row = page.GetPixel(x, y).GetBrightness() < 0.5f;
-				}
-				if (row && !inked)
-				{
-					lines++;
-				}
-				inked = row;
-			}
-			return lines;
 		}
 
 		#endregion

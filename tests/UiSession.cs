@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using TorsaTo.Stash.Library;
 using TorsaTo.Stash.UserInterface;
+using TorsaTo.Stash.UserInterface.Common;
 using TorsaTo.Stash.UserInterface.Interfaces;
 using Xunit;
 
@@ -86,6 +90,40 @@ namespace TorsaTo.Stash.Tests
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		// Prints the grid as the viewers do, onto one page kept as an image, and counts the separate
+		// bands of pixel rows that hold ink on it.
+		public static int PrintedLines(UltraGrid grid)
+		{
+			GridPrintDocument document = new GridPrintDocument();
+			document.Title = "Title";
+			document.SubTitle = "Sub title";
+			document.Grid = grid;
+			PreviewPrintController controller = new PreviewPrintController();
+			document.PrintController = controller;
+			document.Print();
+			PreviewPageInfo[] pages = controller.GetPreviewPageInfo();
+			Assert.Single(pages);
+			using (Bitmap page = new Bitmap(pages[0].Image))
+			{
+				int lines = 0;
+				bool inked = false;
+				for (int y = 0; y < page.Height; y++)
+				{
+					bool row = false;
+					for (int x = 0; x < page.Width && !row; x++)
+					{
+						row = page.GetPixel(x, y).GetBrightness() < 0.5f;
+					}
+					if (row && !inked)
+					{
+						lines++;
+					}
+					inked = row;
+				}
+				return lines;
+			}
 		}
 
 		public void Dispose()
