@@ -10,23 +10,9 @@ namespace TorsaTo.Stash.UserInterface.Common
 	/// </summary>
 	internal class ChartPrintDocument : PagePrintDocument
 	{
-		private string _title = string.Empty;
-		private string _subTitle = string.Empty;
 		private UltraChart _chart = null;
 
 		#region Properties
-
-		public string Title
-		{
-			get { return _title; }
-			set { _title = value; }
-		}
-
-		public string SubTitle
-		{
-			get { return _subTitle; }
-			set { _subTitle = value; }
-		}
 
 		public UltraChart Chart
 		{
@@ -41,16 +27,7 @@ namespace TorsaTo.Stash.UserInterface.Common
 		protected override void DrawPage(Graphics g, PrintPageEventArgs e)
 		{
 			Rectangle bounds = e.MarginBounds;
-			float y = bounds.Top;
-
-			using (Font titleFont = new Font("Arial", 14F, FontStyle.Bold))
-			using (Font font = new Font("Arial", 9F))
-			{
-				g.DrawString(_title, titleFont, Brushes.Black, bounds.Left, y);
-				y += titleFont.GetHeight(g);
-				g.DrawString(_subTitle, font, Brushes.Black, bounds.Left, y);
-				y += font.GetHeight(g) * 2;
-			}
+			float y = DrawTitle(g, bounds);
 
 			// the chart as it shows, scaled to the rest of the page
 			if (_chart != null && _chart.Width > 0 && _chart.Height > 0)

@@ -12,24 +12,10 @@ namespace TorsaTo.Stash.UserInterface.Common
 	/// </summary>
 	internal class GridPrintDocument : PagePrintDocument
 	{
-		private string _title = string.Empty;
-		private string _subTitle = string.Empty;
 		private UltraGrid _grid = null;
 		private int _nextRow = 0;
 
 		#region Properties
-
-		public string Title
-		{
-			get { return _title; }
-			set { _title = value; }
-		}
-
-		public string SubTitle
-		{
-			get { return _subTitle; }
-			set { _subTitle = value; }
-		}
 
 		public UltraGrid Grid
 		{
@@ -52,17 +38,13 @@ namespace TorsaTo.Stash.UserInterface.Common
 			Rectangle bounds = e.MarginBounds;
 			float y = bounds.Top;
 
-			using (Font titleFont = new Font("Arial", 14F, FontStyle.Bold))
 			using (Font headerFont = new Font("Arial", 9F, FontStyle.Bold))
 			using (Font font = new Font("Arial", 9F))
 			{
 				// the title and sub title head the first page
 				if (_nextRow == 0)
 				{
-					g.DrawString(_title, titleFont, Brushes.Black, bounds.Left, y);
-					y += titleFont.GetHeight(g);
-					g.DrawString(_subTitle, font, Brushes.Black, bounds.Left, y);
-					y += font.GetHeight(g) * 2;
+					y = DrawTitle(g, bounds);
 				}
 
 				List<UltraGridColumn> columns = new List<UltraGridColumn>();
