@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
@@ -27,7 +25,7 @@ namespace TorsaTo.Stash.Tests
 				AddTransaction(session, cheque, Today, -30m, "Fee");
 				AddTransaction(session, cheque, Today.AddDays(1), -1000m, "Tomorrow");
 
-				Assert.Equal(new[] { "Cheque Dr 70", "Visa Cr 50" }, Rows(OpenMyStash(session).Grid, "Name", "DrCr", "Value"));
+				Assert.Equal(new[] { "Cheque Dr 70", "Visa Cr 50" }, UiSession.Rows(OpenMyStash(session).Grid, "Name", "DrCr", "Value"));
 			}
 		}
 
@@ -37,9 +35,9 @@ namespace TorsaTo.Stash.Tests
 			using (UiSession session = new UiSession())
 			{
 				Stash stash = OpenMyStash(session);
-				Click(stash.Viewer, "Add Account");
+				UiSession.Click(stash.Viewer, "Add Account");
 				AccountEditor editor = stash.Find<AccountEditor>("m_AccountEditor");
-				Click(editor, "m_Add");
+				UiSession.Click(editor, "m_Add");
 				Assert.Equal(new[] { "Unable to continue." }, session.Messages);
 				ErrorProvider errors = UiSession.Field<ErrorProvider>(UiSession.Field<object>(editor, "m_ErrorManager"), "_errorProvider");
 				Assert.Equal("A name is required.", errors.GetError(UiSession.Find<Control>(editor, "m_Name")));
@@ -49,10 +47,10 @@ namespace TorsaTo.Stash.Tests
 				UiSession.Find<UltraDateTimeEditor>(editor, "m_OpeningDate").Value = new DateTime(2026, 1, 15);
 				UiSession.Find<UltraCurrencyEditor>(editor, "m_OpeningBalance").Value = 1500m;
 				UiSession.Find<UltraCurrencyEditor>(editor, "_TargetBalance").Value = 100m;
-				Click(editor, "m_Add");
+				UiSession.Click(editor, "m_Add");
 
 				Assert.False(editor.Visible);
-				Assert.Equal(new[] { "Loan Cr 1500" }, Rows(stash.Grid, "Name", "DrCr", "Value"));
+				Assert.Equal(new[] { "Loan Cr 1500" }, UiSession.Rows(stash.Grid, "Name", "DrCr", "Value"));
 				Account saved = AccountList.GetAccountList(session.Filename)[0];
 				Assert.Equal(new object[] { new DateTime(2026, 1, 15), -1500m, -100m }, new object[] { saved.OpeningDate, saved.OpeningBalance, saved.TargetBalance });
 			}
@@ -66,15 +64,15 @@ namespace TorsaTo.Stash.Tests
 				NewAccount(session, "Savings", true, 50m);
 				Stash stash = OpenMyStash(session);
 				AccountEditor editor = stash.Find<AccountEditor>("m_AccountEditor");
-				Click(stash.Viewer, "Add Account");
-				Click(editor, "m_Cancel");
+				UiSession.Click(stash.Viewer, "Add Account");
+				UiSession.Click(editor, "m_Cancel");
 
-				Click(stash.Viewer, "Edit Account");
+				UiSession.Click(stash.Viewer, "Edit Account");
 				UiSession.Find<Control>(editor, "m_Name").Text = "Rainy day";
 				UiSession.Find<UltraCurrencyEditor>(editor, "m_OpeningBalance").Value = 75m;
-				Click(editor, "m_Add");
+				UiSession.Click(editor, "m_Add");
 
-				Assert.Equal(new[] { "Rainy day Dr 75" }, Rows(stash.Grid, "Name", "DrCr", "Value"));
+				Assert.Equal(new[] { "Rainy day Dr 75" }, UiSession.Rows(stash.Grid, "Name", "DrCr", "Value"));
 				Assert.Equal(1, AccountList.GetAccountList(session.Filename).Count);
 			}
 		}
@@ -89,12 +87,12 @@ namespace TorsaTo.Stash.Tests
 				Stash stash = OpenMyStash(session);
 				session.Answer = DialogResult.Yes;
 
-				Click(stash.Viewer, "Delete Account");
+				UiSession.Click(stash.Viewer, "Delete Account");
 				stash.Grid.ActiveRow = stash.Grid.Rows[1];
-				Click(stash.Viewer, "Delete Account");
+				UiSession.Click(stash.Viewer, "Delete Account");
 
 				Assert.Equal(new[] { "Unable to delete account...", "Confirm that you want to delete this account..." }, session.Messages);
-				Assert.Equal(new[] { "Cheque" }, Rows(stash.Grid, "Name"));
+				Assert.Equal(new[] { "Cheque" }, UiSession.Rows(stash.Grid, "Name"));
 				Assert.Equal(1, AccountList.GetAccountList(session.Filename).Count);
 			}
 		}
@@ -111,21 +109,21 @@ namespace TorsaTo.Stash.Tests
 				AddCashFlow(session, First, 100m, "Pay", Guid.Empty, cheque.Id);
 				AddCashFlow(session, First.AddMonths(1), 9m, "Later", cheque.Id, Guid.Empty);
 				Stash stash = OpenMyStash(session);
-				Click(stash.Viewer, "View Transactions");
+				UiSession.Click(stash.Viewer, "View Transactions");
 				AccountTransactionViewer viewer = stash.Find<AccountTransactionViewer>("m_TransactionViewer");
 				UltraGrid grid = UiSession.Find<UltraGrid>(viewer, "m_Transactions");
 
-				Assert.Equal(new[] { "Pay 100", "Fee -5", "Shop -20" }, Rows(grid, "Description", "Amount"));
-				Spin(viewer, true);
-				Assert.Equal(new[] { "Interest 7" }, Rows(grid, "Description", "Amount"));
-				Spin(viewer, false);
-				Spin(viewer, false);
-				Assert.Equal(new[] { "Later -9" }, Rows(grid, "Description", "Amount"));
+				Assert.Equal(new[] { "Pay 100", "Fee -5", "Shop -20" }, UiSession.Rows(grid, "Description", "Amount"));
+				UiSession.Spin(UiSession.Field<Control>(viewer, "_monthChoice"), true);
+				Assert.Equal(new[] { "Interest 7" }, UiSession.Rows(grid, "Description", "Amount"));
+				UiSession.Spin(UiSession.Field<Control>(viewer, "_monthChoice"), false);
+				UiSession.Spin(UiSession.Field<Control>(viewer, "_monthChoice"), false);
+				Assert.Equal(new[] { "Later -9" }, UiSession.Rows(grid, "Description", "Amount"));
 
 				UiSession.Field<UltraDateTimeEditor>(viewer, "_dateFrom").Value = First.AddDays(-1);
 				UiSession.Field<UltraDateTimeEditor>(viewer, "_dateTo").Value = First;
 				UiSession.Field<RadioButton>(viewer, "_dateOption").Checked = true;
-				Assert.Equal(new[] { "Interest 7", "Pay 100" }, Rows(grid, "Description", "Amount"));
+				Assert.Equal(new[] { "Interest 7", "Pay 100" }, UiSession.Rows(grid, "Description", "Amount"));
 			}
 		}
 
@@ -142,12 +140,12 @@ namespace TorsaTo.Stash.Tests
 				AccountTransactionViewer viewer = stash.Find<AccountTransactionViewer>("m_TransactionViewer");
 				UltraGrid grid = UiSession.Find<UltraGrid>(viewer, "m_Transactions");
 
-				Click(stash.Viewer, "View Transactions");
-				Assert.Equal(new[] { "Payment -300" }, Rows(grid, "Description", "Amount"));
-				Click(viewer, "Back to Accounts");
+				UiSession.Click(stash.Viewer, "View Transactions");
+				Assert.Equal(new[] { "Payment -300" }, UiSession.Rows(grid, "Description", "Amount"));
+				UiSession.Click(viewer, "Back to Accounts");
 				stash.Grid.ActiveRow = stash.Grid.Rows[1];
-				Click(stash.Viewer, "View Transactions");
-				Assert.Equal(new[] { "Payment -300", "Market 80" }, Rows(grid, "Description", "Amount"));
+				UiSession.Click(stash.Viewer, "View Transactions");
+				Assert.Equal(new[] { "Payment -300", "Market 80" }, UiSession.Rows(grid, "Description", "Amount"));
 			}
 		}
 
@@ -162,31 +160,31 @@ namespace TorsaTo.Stash.Tests
 				TransactionEditor editor = stash.Find<TransactionEditor>("m_TransactionEditor");
 				UltraGrid grid = UiSession.Find<UltraGrid>(viewer, "m_Transactions");
 
-				Click(stash.Viewer, "Add Transaction");
+				UiSession.Click(stash.Viewer, "Add Transaction");
 				UiSession.Find<UltraCurrencyEditor>(editor, "m_Amount").Value = -12.5m;
 				UiSession.Find<Control>(editor, "m_Description").Text = "Fee";
-				Click(editor, "m_Add");
-				Assert.Equal(new[] { "Cheque Dr 87.5" }, Rows(stash.Grid, "Name", "DrCr", "Value"));
+				UiSession.Click(editor, "m_Add");
+				Assert.Equal(new[] { "Cheque Dr 87.5" }, UiSession.Rows(stash.Grid, "Name", "DrCr", "Value"));
 
-				Click(stash.Viewer, "View Transactions");
-				Click(viewer, "Add Transaction");
+				UiSession.Click(stash.Viewer, "View Transactions");
+				UiSession.Click(viewer, "Add Transaction");
 				UiSession.Find<UltraCurrencyEditor>(editor, "m_Amount").Value = 2.5m;
 				UiSession.Find<Control>(editor, "m_Description").Text = "Refund";
-				Click(editor, "m_Add");
-				Assert.Equal(new[] { "Fee -12.5", "Refund 2.5" }, Rows(grid, "Description", "Amount"));
+				UiSession.Click(editor, "m_Add");
+				Assert.Equal(new[] { "Fee -12.5", "Refund 2.5" }, UiSession.Rows(grid, "Description", "Amount"));
 
 				grid.ActiveRow = grid.Rows[0];
-				Click(viewer, "Edit Transaction");
+				UiSession.Click(viewer, "Edit Transaction");
 				UiSession.Find<UltraCurrencyEditor>(editor, "m_Amount").Value = -20m;
-				Click(editor, "m_Add");
-				Assert.Equal(new[] { "Fee -20", "Refund 2.5" }, Rows(grid, "Description", "Amount"));
-				Assert.Equal(new[] { "Cheque Dr 82.5" }, Rows(stash.Grid, "Name", "DrCr", "Value"));
+				UiSession.Click(editor, "m_Add");
+				Assert.Equal(new[] { "Fee -20", "Refund 2.5" }, UiSession.Rows(grid, "Description", "Amount"));
+				Assert.Equal(new[] { "Cheque Dr 82.5" }, UiSession.Rows(stash.Grid, "Name", "DrCr", "Value"));
 
 				session.Answer = DialogResult.Yes;
-				Click(grid, "Delete Transaction");
+				UiSession.Click(grid, "Delete Transaction");
 				Assert.Equal(new[] { "Confirm Delete Transaction" }, session.Messages);
-				Assert.Equal(new[] { "Refund 2.5" }, Rows(grid, "Description", "Amount"));
-				Assert.Equal(new[] { "Cheque Dr 102.5" }, Rows(stash.Grid, "Name", "DrCr", "Value"));
+				Assert.Equal(new[] { "Refund 2.5" }, UiSession.Rows(grid, "Description", "Amount"));
+				Assert.Equal(new[] { "Cheque Dr 102.5" }, UiSession.Rows(stash.Grid, "Name", "DrCr", "Value"));
 			}
 		}
 
@@ -200,10 +198,10 @@ namespace TorsaTo.Stash.Tests
 				AddTransaction(session, cheque, First.AddDays(1), 2m, "Two");
 				AddCashFlow(session, First.AddDays(2), 3m, "Three", Guid.Empty, cheque.Id);
 				Stash stash = OpenMyStash(session);
-				Click(stash.Viewer, "View Transactions");
+				UiSession.Click(stash.Viewer, "View Transactions");
 				AccountTransactionViewer viewer = stash.Find<AccountTransactionViewer>("m_TransactionViewer");
 				session.Answer = DialogResult.Cancel;
-				Click(viewer, "Print");
+				UiSession.Click(viewer, "Print");
 				Assert.Equal(new[] { "Print" }, session.Messages);
 
 				// title, sub title, headers, the rule under them and three rows
@@ -345,70 +343,6 @@ namespace TorsaTo.Stash.Tests
 			cashFlow.AccountIn = accountIn;
 			cashFlow.Save();
 			session.Plan.Data.OnCashFlowUpdated();
-		}
-
-		// Clicks the button of that name, or the tool of that caption on a toolbar or right-click menu under the root.
-		private static void Click(Control root, string name)
-		{
-			foreach (Control control in root.Controls.Find(name, true))
-			{
-				if (control is Button)
-				{
-					((Button)control).PerformClick();
-					return;
-				}
-			}
-			foreach (ToolStripItem item in Tools(root))
-			{
-				if (item.Text == name && item.Available && item.Enabled)
-				{
-					item.PerformClick();
-					return;
-				}
-			}
-			throw new ArgumentException("Nothing to click for " + name + " under " + root.Name);
-		}
-
-		private static IEnumerable<ToolStripItem> Tools(Control root)
-		{
-			ToolStrip strip = root as ToolStrip ?? root.ContextMenuStrip;
-			if (strip != null)
-			{
-				foreach (ToolStripItem item in strip.Items)
-				{
-					yield return item;
-				}
-			}
-			foreach (Control child in root.Controls)
-			{
-				foreach (ToolStripItem item in Tools(child))
-				{
-					yield return item;
-				}
-			}
-		}
-
-		// Presses the up arrow (the month before) or the down arrow (the month after) beside the month.
-		private static void Spin(Control viewer, bool up)
-		{
-			Control arrows = UiSession.Field<Control>(viewer, "_monthChoice").Controls[1];
-			MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 4, up ? 0 : arrows.Height - 1, 0);
-			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arrows, new object[] { press });
-		}
-
-		private static string[] Rows(UltraGrid grid, params string[] columns)
-		{
-			List<string> rows = new List<string>();
-			foreach (UltraGridRow row in grid.Rows)
-			{
-				List<string> cells = new List<string>();
-				foreach (string column in columns)
-				{
-					cells.Add(Convert.ToString(row.Cells[column].Value, CultureInfo.InvariantCulture));
-				}
-				rows.Add(string.Join(" ", cells.ToArray()));
-			}
-			return rows.ToArray();
 		}
 
 		#endregion

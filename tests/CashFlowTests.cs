@@ -26,13 +26,13 @@ namespace TorsaTo.Stash.Tests
 			{
 				MyCashFlow cashFlow = Open(session);
 				Command(session, "Show Actual");
-				Assert.Equal(new[] { "Rent 1200", "Bakery 20", "Market 80" }, Rows(cashFlow.Actual, "Description", "Amount"));
+				Assert.Equal(new[] { "Rent 1200", "Bakery 20", "Market 80" }, UiSession.Rows(cashFlow.Actual, "Description", "Amount"));
 
-				Spin(cashFlow.Module, true);
-				Assert.Equal(new[] { "Food Old market" }, Rows(cashFlow.Actual, "Item", "Description"));
-				Spin(cashFlow.Module, false);
-				Spin(cashFlow.Module, false);
-				Assert.Equal(new[] { "Salary Pay" }, Rows(cashFlow.Actual, "Item", "Description"));
+				UiSession.Spin(UiSession.Find<Control>(cashFlow.Module, "_monthChoice"), true);
+				Assert.Equal(new[] { "Food Old market" }, UiSession.Rows(cashFlow.Actual, "Item", "Description"));
+				UiSession.Spin(UiSession.Find<Control>(cashFlow.Module, "_monthChoice"), false);
+				UiSession.Spin(UiSession.Find<Control>(cashFlow.Module, "_monthChoice"), false);
+				Assert.Equal(new[] { "Salary Pay" }, UiSession.Rows(cashFlow.Actual, "Item", "Description"));
 			}
 		}
 
@@ -44,16 +44,16 @@ namespace TorsaTo.Stash.Tests
 				MyCashFlow cashFlow = Open(session);
 				decimal balance = session.Plan.Data.AccountList[0].Balance;
 				Command(session, "Show Actual");
-				Click(cashFlow.Viewer, "Add Cash Flow");
+				UiSession.Click(cashFlow.Viewer, "Add Cash Flow");
 				Assert.True(cashFlow.Editor.Visible);
 				Fill(session, cashFlow.Editor, "Food", First, 62.4m);
 				Assert.Equal("Food", UiSession.Find<Control>(cashFlow.Editor, "m_Description").Text);
 				UiSession.Find<Control>(cashFlow.Editor, "m_Description").Text = "Greengrocer";
-				Click(cashFlow.Editor, "m_Add");
+				UiSession.Click(cashFlow.Editor, "m_Add");
 
 				Assert.Empty(session.Messages);
 				Command(session, "Show Actual");
-				Assert.Equal(new[] { "Greengrocer", "Rent", "Bakery", "Market" }, Rows(cashFlow.Actual, "Description"));
+				Assert.Equal(new[] { "Greengrocer", "Rent", "Bakery", "Market" }, UiSession.Rows(cashFlow.Actual, "Description"));
 				Assert.Equal(balance - 62.4m, session.Plan.Data.AccountList[0].Balance);
 			}
 		}
@@ -67,9 +67,9 @@ namespace TorsaTo.Stash.Tests
 				Command(session, "Enter Cash Flow");
 				Fill(session, cashFlow.Editor, "(Select an item)", First, 10m);
 				UiSession.Find<Control>(cashFlow.Editor, "m_Description").Text = "Gift";
-				Click(cashFlow.Editor, "m_Add");
+				UiSession.Click(cashFlow.Editor, "m_Add");
 				Fill(session, cashFlow.Editor, "Food", First, 0m);
-				Click(cashFlow.Editor, "m_Add");
+				UiSession.Click(cashFlow.Editor, "m_Add");
 
 				Assert.Equal(new[] { "Unable to continue...", "Unable to continue..." }, session.Messages);
 				Assert.Equal(5, CashFlowList.GetCashFlowList(session.Filename, session.Plan.Data.Budget, DateTime.MinValue, DateTime.MaxValue).Count);
@@ -84,18 +84,18 @@ namespace TorsaTo.Stash.Tests
 				MyCashFlow cashFlow = Open(session);
 				Command(session, "Show Actual");
 				cashFlow.Actual.ActiveRow = cashFlow.Actual.Rows[2];
-				Click(cashFlow.Viewer, "Edit Cash Flow");
+				UiSession.Click(cashFlow.Viewer, "Edit Cash Flow");
 				Assert.True(cashFlow.Editor.Visible);
 				UiSession.Find<UltraCurrencyEditor>(cashFlow.Editor, "m_Amount").Value = 90m;
-				Click(cashFlow.Editor, "m_Add");
+				UiSession.Click(cashFlow.Editor, "m_Add");
 				Command(session, "Show Actual");
-				Assert.Equal(new[] { "Rent 1200", "Bakery 20", "Market 90" }, Rows(cashFlow.Actual, "Description", "Amount"));
+				Assert.Equal(new[] { "Rent 1200", "Bakery 20", "Market 90" }, UiSession.Rows(cashFlow.Actual, "Description", "Amount"));
 
 				session.Answer = DialogResult.Yes;
 				decimal balance = session.Plan.Data.AccountList[0].Balance;
 				cashFlow.Actual.ActiveRow = cashFlow.Actual.Rows[0];
-				Click(cashFlow.Viewer, "Delete Cash Flow");
-				Assert.Equal(new[] { "Bakery", "Market" }, Rows(cashFlow.Actual, "Description"));
+				UiSession.Click(cashFlow.Viewer, "Delete Cash Flow");
+				Assert.Equal(new[] { "Bakery", "Market" }, UiSession.Rows(cashFlow.Actual, "Description"));
 				Assert.Equal(balance + 1200m, session.Plan.Data.AccountList[0].Balance);
 			}
 		}
@@ -109,7 +109,7 @@ namespace TorsaTo.Stash.Tests
 				Command(session, "Show Scheduled");
 				Assert.True(cashFlow.Scheduled.Visible);
 				string month = First.ToString("MM/", CultureInfo.InvariantCulture);
-				Assert.Equal(new[] { month + "01 Rent 1200", month + "10 Food 400", month + "15 Salary 3000" }, Rows(cashFlow.Schedule, "Date", "Item", "Amount"));
+				Assert.Equal(new[] { month + "01 Rent 1200", month + "10 Food 400", month + "15 Salary 3000" }, UiSession.Rows(cashFlow.Schedule, "Date", "Item", "Amount"));
 			}
 		}
 
@@ -121,9 +121,9 @@ namespace TorsaTo.Stash.Tests
 				MyCashFlow cashFlow = Open(session);
 				session.Answer = DialogResult.Cancel;
 				Command(session, "Show Actual");
-				Click(cashFlow.Viewer, "Print");
+				UiSession.Click(cashFlow.Viewer, "Print");
 				Command(session, "Show Scheduled");
-				Click(cashFlow.Scheduled, "Print");
+				UiSession.Click(cashFlow.Scheduled, "Print");
 				Assert.Equal(new[] { "Print", "Print" }, session.Messages);
 
 				// title, sub title, headers, the rule under them and each row
@@ -144,10 +144,10 @@ namespace TorsaTo.Stash.Tests
 				cashFlow.Find<RadioButton>("_dateOption").Checked = true;
 				Pick(cashFlow.Find<UltraDateTimeEditor>("_dateFrom"), First.AddDays(-1));
 				Pick(cashFlow.Find<UltraDateTimeEditor>("_dateTo"), First.AddDays(1));
-				Assert.Equal(new[] { "Old market", "Rent", "Bakery" }, Rows(cashFlow.Actual, "Description"));
+				Assert.Equal(new[] { "Old market", "Rent", "Bakery" }, UiSession.Rows(cashFlow.Actual, "Description"));
 
 				Pick(cashFlow.Find<UltraDateTimeEditor>("_dateTo"), First.AddDays(-2));
-				Assert.Equal(new[] { "Old market", "Rent", "Bakery" }, Rows(cashFlow.Actual, "Description"));
+				Assert.Equal(new[] { "Old market", "Rent", "Bakery" }, UiSession.Rows(cashFlow.Actual, "Description"));
 			}
 		}
 
@@ -159,11 +159,11 @@ namespace TorsaTo.Stash.Tests
 				MyCashFlow cashFlow = Open(session);
 				Command(session, "Show Actual");
 				Filter(cashFlow, "Expenses");
-				Assert.Equal(new[] { "Rent", "Bakery", "Market" }, Rows(cashFlow.Actual, "Description"));
+				Assert.Equal(new[] { "Rent", "Bakery", "Market" }, UiSession.Rows(cashFlow.Actual, "Description"));
 				Filter(cashFlow, "Housing");
-				Assert.Equal(new[] { "Rent" }, Rows(cashFlow.Actual, "Description"));
+				Assert.Equal(new[] { "Rent" }, UiSession.Rows(cashFlow.Actual, "Description"));
 				Command(session, "Show Scheduled");
-				Assert.Equal(new[] { "Rent" }, Rows(cashFlow.Schedule, "Item"));
+				Assert.Equal(new[] { "Rent" }, UiSession.Rows(cashFlow.Schedule, "Item"));
 			}
 		}
 
@@ -174,13 +174,13 @@ namespace TorsaTo.Stash.Tests
 			{
 				MyCashFlow cashFlow = Open(session);
 				Command(session, "Show Actual");
-				Click(cashFlow.Module, "Show Totals");
+				UiSession.Click(cashFlow.Module, "Show Totals");
 				string[] totals = { "Income 0", "Income Total 0", " ", "Expenses 0", "• Food 100", "• • Rent 1200", "Expenses Total 1300", " ", "Neutral 0" };
-				Assert.Equal(totals, Rows(cashFlow.Actual, "Item", "Amount"));
+				Assert.Equal(totals, UiSession.Rows(cashFlow.Actual, "Item", "Amount"));
 
 				Command(session, "Show Scheduled");
 				totals = new[] { "Income 0", "• Salary 3000", "Income Total 3000", " ", "Expenses 0", "• Food 400", "• • Rent 1200", "Expenses Total 1600", " ", "Neutral 0" };
-				Assert.Equal(totals, Rows(cashFlow.Schedule, "Item", "Amount"));
+				Assert.Equal(totals, UiSession.Rows(cashFlow.Schedule, "Item", "Amount"));
 			}
 		}
 
@@ -323,7 +323,7 @@ namespace TorsaTo.Stash.Tests
 		// Chooses the item in the toolbar's Show list.
 		private static void Filter(MyCashFlow cashFlow, string item)
 		{
-			foreach (ToolStripItem tool in Tools(cashFlow.Module))
+			foreach (ToolStripItem tool in UiSession.Tools(cashFlow.Module))
 			{
 				ToolStripComboBox combo = tool as ToolStripComboBox;
 				if (combo != null)
@@ -339,79 +339,12 @@ namespace TorsaTo.Stash.Tests
 			}
 		}
 
-		// Clicks the button of that name, or the tool of that caption on a toolbar under the root.
-		private static void Click(Control root, string name)
-		{
-			Control[] buttons = root.Controls.Find(name, true);
-			if (buttons.Length > 0)
-			{
-				((Button)buttons[0]).PerformClick();
-				return;
-			}
-			foreach (ToolStripItem item in Tools(root))
-			{
-				if (item.Text == name && item.Available && item.Enabled)
-				{
-					item.PerformClick();
-					return;
-				}
-			}
-			throw new ArgumentException("Nothing to click for " + name);
-		}
-
-		private static IEnumerable<ToolStripItem> Tools(Control root)
-		{
-			if (root is ToolStrip)
-			{
-				foreach (ToolStripItem item in ((ToolStrip)root).Items)
-				{
-					yield return item;
-				}
-			}
-			foreach (Control child in root.Controls)
-			{
-				foreach (ToolStripItem item in Tools(child))
-				{
-					yield return item;
-				}
-			}
-		}
-
 		// Chooses the date in the editor's calendar.
 		private static void Pick(UltraDateTimeEditor editor, DateTime date)
 		{
 			typeof(DateTimePicker).GetMethod("OnDropDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
 			editor.Value = date;
 			typeof(DateTimePicker).GetMethod("OnCloseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { EventArgs.Empty });
-		}
-
-		// Presses the up arrow (the month before) or the down arrow (the month after) beside the month.
-		private static void Spin(Control module, bool up)
-		{
-			Control arrows = UiSession.Find<Control>(module, "_monthChoice").Controls[1];
-			MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 4, up ? 0 : arrows.Height - 1, 0);
-			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arrows, new object[] { press });
-		}
-
-		// The shown rows, each as its cells joined by spaces; dates as MM/dd.
-		private static string[] Rows(UltraGrid grid, params string[] columns)
-		{
-			List<string> rows = new List<string>();
-			foreach (UltraGridRow row in grid.Rows)
-			{
-				if (row.Hidden)
-				{
-					continue;
-				}
-				List<string> cells = new List<string>();
-				foreach (string column in columns)
-				{
-					object value = row.Cells[column].Value;
-					cells.Add(value is DateTime ? ((DateTime)value).ToString("MM/dd", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture));
-				}
-				rows.Add(string.Join(" ", cells.ToArray()));
-			}
-			return rows.ToArray();
 		}
 
 		#endregion

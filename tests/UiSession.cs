@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -90,6 +91,77 @@ namespace TorsaTo.Stash.Tests
 		public static T Field<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		// Clicks the button of that name, or the tool of that caption on a toolbar or right-click menu under the root.
+		public static void Click(Control root, string name)
+		{
+			foreach (Control control in root.Controls.Find(name, true))
+			{
+				if (control is Button)
+				{
+					((Button)control).PerformClick();
+					return;
+				}
+			}
+			foreach (ToolStripItem item in Tools(root))
+			{
+				if (item.Text == name && item.Available && item.Enabled)
+				{
+					item.PerformClick();
+					return;
+				}
+			}
+			throw new ArgumentException("Nothing to click for " + name + " under " + root.Name);
+		}
+
+		// The tools of the toolbars and right-click menus under the root.
+		public static IEnumerable<ToolStripItem> Tools(Control root)
+		{
+			ToolStrip strip = root as ToolStrip ?? root.ContextMenuStrip;
+			if (strip != null)
+			{
+				foreach (ToolStripItem item in strip.Items)
+				{
+					yield return item;
+				}
+			}
+			foreach (Control child in root.Controls)
+			{
+				foreach (ToolStripItem item in Tools(child))
+				{
+					yield return item;
+				}
+			}
+		}
+
+		// Presses the up arrow (the month before) or the down arrow (the month after) of a month's spin buttons.
+		public static void Spin(Control month, bool up)
+		{
+			Control arrows = month.Controls[1];
+			MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 4, up ? 0 : arrows.Height - 1, 0);
+			typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(arrows, new object[] { press });
+		}
+
+		// The shown rows, each as its cells joined by spaces; dates as MM/dd.
+		public static string[] Rows(UltraGrid grid, params string[] columns)
+		{
+			List<string> rows = new List<string>();
+			foreach (UltraGridRow row in grid.Rows)
+			{
+				if (row.Hidden)
+				{
+					continue;
+				}
+				List<string> cells = new List<string>();
+				foreach (string column in columns)
+				{
+					object value = row.Cells[column].Value;
+					cells.Add(value is DateTime ? ((DateTime)value).ToString("MM/dd", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture));
+				}
+				rows.Add(string.Join(" ", cells.ToArray()));
+			}
+			return rows.ToArray();
 		}
 
 		// Prints the grid as the viewers do, onto one page kept as an image, and counts the separate
