@@ -68,6 +68,8 @@ namespace TorsaTo.Stash.Tests
 		// Clicks one of Home's buttons, answering its file dialog with the file
 		public static List<string> ClickHome(UiSession session, string button, string file)
 		{
+			// Mono's file dialog starts in the desktop folder and goes no further where there is none
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
 			UiSession.Field<Timer>(session, "_watcher").Stop();
 			Control home = (Control)session.Plan.Home;
 			return Answering(FileDialog(file), () => { UiSession.Find<UltraButton>(home, button).PerformClick(); session.DoEvents(); }, session.Form);
