@@ -27,7 +27,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 			}
 
 			_budget = Library.Budget.GetBudget(financialPlan.Filename);
-			_accountList = AccountList.GetAccountList(financialPlan.Filename, DateTime.Today);
+			LoadAccounts(financialPlan);
 			_financialPlan = financialPlan;
 
 			// every open view rebinds to the new plan
@@ -63,8 +63,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 
 		public void OnAccountListUpdated()
 		{
-			// account balances follow the plan's accounts
-			_accountList = AccountList.GetAccountList(_financialPlan.Filename, DateTime.Today);
+			LoadAccounts(_financialPlan);
 			Raise(AccountListUpdated);
 		}
 
@@ -72,8 +71,7 @@ namespace TorsaTo.Stash.UserInterface.Data
 
 		public void OnCashFlowUpdated()
 		{
-			// account balances follow the plan's cash flow
-			_accountList = AccountList.GetAccountList(_financialPlan.Filename, DateTime.Today);
+			LoadAccounts(_financialPlan);
 			Raise(CashFlowUpdated);
 		}
 
@@ -81,12 +79,18 @@ namespace TorsaTo.Stash.UserInterface.Data
 
 		public void OnAccountTransactionUpdated()
 		{
-			// account balances follow the plan's transactions
-			_accountList = AccountList.GetAccountList(_financialPlan.Filename, DateTime.Today);
+			LoadAccounts(_financialPlan);
 			Raise(AccountTransactionUpdated);
 		}
 
 		#endregion
+
+		// The accounts with their balances as at today, which follow every change to the plan's accounts,
+		// transactions and cash flow.
+		private void LoadAccounts(FinancialPlan financialPlan)
+		{
+			_accountList = AccountList.GetAccountList(financialPlan.Filename, DateTime.Today);
+		}
 
 		private void Raise(EventHandler handler)
 		{
