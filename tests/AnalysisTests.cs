@@ -289,9 +289,9 @@ namespace TorsaTo.Stash.Tests
 			Assert.Equal(300m, breakdown.TotalScheduled);
 		}
 
-		// Income and expenses (with their sub items) for each month back from this one, this month last.
+		// Income and expenses (with their sub items) for each month back from the given one, that month last.
 		[Fact]
-		public void CashFlowSeriesGoesTheGivenMonthsBackToThisMonth()
+		public void CashFlowSeriesGoesTheGivenMonthsBackToTheGivenMonth()
 		{
 			Budget budget = Budget.GetBudget(_filename);
 			CashFlowSeries series = CashFlowSeries.GetCashFlowSeries(budget, m.Year, m.Month, 13);
@@ -299,6 +299,9 @@ namespace TorsaTo.Stash.Tests
 			Assert.Equal(new[] { 2000m, 500m }, series[0].Amounts.Skip(11));
 			Assert.Equal(new[] { 40m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 1600m, 120.50m }, series[1].Amounts);
 			Assert.Equal(new[] { 1600m, 120.50m }, CashFlowSeries.GetCashFlowSeries(budget, m.Year, m.Month, 2)[1].Amounts);
+			Assert.Equal(new[] { 99m, 40m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 0m, 1600m }, CashFlowSeries.GetCashFlowSeries(budget, m.AddMonths(-1).Year, m.AddMonths(-1).Month, 13)[1].Amounts);
+			// no months back: the given month alone
+			Assert.Equal(new[] { 120.50m }, CashFlowSeries.GetCashFlowSeries(budget, m.Year, m.Month, 0)[1].Amounts);
 		}
 
 		// From the balances of the day before, each scheduled flow moves its accounts on its date, in date order.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using TorsaTo.Stash.Library;
 using Xunit;
 
@@ -91,6 +92,12 @@ namespace TorsaTo.Stash.Tests
 			Schedule yearlyWeek = NewSchedule(_budget.Income, ScheduleRecurrenceType.YearlyWeek, new DateTime(2030, 9, 2), 0);
 			yearlyWeek.RecurrenceWeekDay = ScheduleMonthlyWeekDay.Monday;
 			Assert.Equal(Dates("2031-09-01", "2032-09-06"), Occurrences(yearlyWeek, new DateTime(2031, 9, 1), 2));
+
+			// counted up to a later date, a one-off occurs once and a weekly schedule with no day ticked never
+			Schedule noDay = NewSchedule(_budget.Income, ScheduleRecurrenceType.Weekly, new DateTime(2030, 1, 7), 1);
+			Task<int[]> counts = Task.Run(() => new[] { once.TimesOccuredUntilDate(new DateTime(2030, 2, 1)), noDay.TimesOccuredUntilDate(new DateTime(2030, 2, 1)) });
+			Assert.True(counts.Wait(5000));
+			Assert.Equal(new[] { 1, 0 }, counts.Result);
 		}
 
 		[Fact]
@@ -145,8 +152,8 @@ namespace TorsaTo.Stash.Tests
 			_budget.Save();
 
 			Forecast forecast = Forecast.GetForecast(_filename, new DateTime(2030, 1, 1), new DateTime(2030, 3, 31));
-			Assert.Equal(new[] { 6m, 6m, 6.08m, 50m, 45m, 40m }, forecast.ScheduledCashFlow.Cast<ScheduledCashFlow>().OrderBy(f => f.Item == percent.Item.Id).Select(f => f.Amount));
-			Assert.Equal(1218.08m, forecast.AccountBalances.GetBalance(savings.Id, new DateTime(2030, 3, 31)));
+			Assert.Equal(new[] { 6m, 6.03m, 6.06m, 50m, 45m, 40m }, forecast.ScheduledCashFlow.Cast<ScheduledCashFlow>().OrderBy(f => f.Item == percent.Item.Id).Select(f => f.Amount));
+			Assert.Equal(1218.09m, forecast.AccountBalances.GetBalance(savings.Id, new DateTime(2030, 3, 31)));
 			Assert.Equal(365m, forecast.AccountBalances.GetBalance(cheque.Id, new DateTime(2030, 3, 31)));
 		}
 

@@ -389,6 +389,11 @@ namespace TorsaTo.Stash.Tests
 
 			Assert.Equal(9, Dialogs.Sql(file, "SELECT VersionNumber FROM Version"));
 			Assert.Equal(0, Dialogs.Sql(file, "SELECT COUNT(*) FROM pragma_table_info('Schedules') WHERE name='AmountAccountCondition'"));
+
+			// with no Version table the plan is taken for version 0, whose first step adds the accounts' opening date
+			Dialogs.Sql(file, "DROP TABLE Version");
+			Assert.Contains("OpeningDate", Assert.ThrowsAny<Exception>(() => FinancialPlan.GetFinancialPlan(file)).GetBaseException().Message);
+			Assert.Equal(0, Dialogs.Sql(file, "SELECT COUNT(*) FROM sqlite_master WHERE name='Version'"));
 			File.Delete(file);
 		}
 	}

@@ -79,5 +79,26 @@ namespace TorsaTo.Stash.Tests
 			Assert.All(flows, f => Assert.Equal(800m, f.Amount));
 			Assert.All(flows, f => Assert.Equal(rent.Id, f.Item));
 		}
+
+		// An item taken out of its list and put back before the next save keeps its saved schedules
+		[Fact]
+		public void ItemPutBackKeepsItsSavedSchedule()
+		{
+			Budget budget = Budget.GetBudget(_filename);
+			Item rent = budget.Expenses.Items.NewItem();
+			rent.Name = "Rent";
+			Schedule schedule = rent.Schedule.NewSchedule();
+			schedule.Amount = 800m;
+			budget.Save();
+
+			rent.Schedule.Remove(schedule);
+			budget.Expenses.Items.Remove(rent);
+			budget.Expenses.Items.AddItem(rent);
+			budget.Save();
+
+			Schedule read = Budget.GetBudget(_filename).GetItem(rent.Id).Schedule[0];
+			Assert.Equal(schedule.Id, read.Id);
+			Assert.Equal(800m, read.Amount);
+		}
 	}
 }

@@ -218,7 +218,7 @@ namespace TorsaTo.Stash.Library
                     {
                         // create the object
                         command.CommandText =
-                               @"INSERT INTO SchedulesExceptions(Id,[Date],NewDate,AmountType,Amount,AmountAccount,AccountOut,AccountIn) VALUES(?,?,?,?,?,?,?,?)";
+                               @"INSERT INTO ScheduleExceptions(Id,[Date],NewDate,AmountType,Amount,AmountAccount,AccountOut,AccountIn) VALUES(?,?,?,?,?,?,?,?)";
                         command.Parameters.Add("@Id", OleDbType.Guid).Value = _Id;
                         command.Parameters.Add("@Date", OleDbType.Date).Value = _Date;
 
@@ -249,7 +249,7 @@ namespace TorsaTo.Stash.Library
                     {
                         // update the object
                         command.CommandText =
-                                @"UPDATE SchedulesExceptions SET [Date]=?,NewDate=?,AmountType=?,Amount=?,AmountAccount=?,AccountOut=?,AccountIn=? WHERE Id=?";
+                                @"UPDATE ScheduleExceptions SET [Date]=?,NewDate=?,AmountType=?,Amount=?,AmountAccount=?,AccountOut=?,AccountIn=? WHERE Id=?";
                         command.Parameters.Add("@Date", OleDbType.Date).Value = _Date;
 
                         if (_NewDate == null)

@@ -14,6 +14,7 @@ namespace TorsaTo.Stash.Library
         Investment
     }
 
+    [Serializable()]
     public class ScheduledCashFlow : ReadOnlyBase
     {
         #region Business Methods

@@ -53,7 +53,7 @@ namespace TorsaTo.Stash.Library
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _filename.GetHashCode();
 		}
 		#endregion
 
@@ -97,8 +97,16 @@ namespace TorsaTo.Stash.Library
 			command.Transaction = transaction;
 			command.CommandText = commandString;
 
-			// Try get version
-			int versionNumber = (int)command.ExecuteScalar();
+			// Try get version; a version 0 plan has no Version table
+			int versionNumber;
+			try
+			{
+				versionNumber = (int)command.ExecuteScalar();
+			}
+			catch (OleDbException)
+			{
+				versionNumber = 0;
+			}
 			if (versionNumber == 3)
 			{
 				DataTable columns = command.Connection.GetOleDbSchemaTable(OleDbSchemaGuid.Columns, new object[] { null, null, "Schedules" });

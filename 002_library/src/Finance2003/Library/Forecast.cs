@@ -186,7 +186,7 @@ namespace TorsaTo.Stash.Library
                 {
                     accountBalance *= -1;
                 }
-                amount = Math.Round((accountBalance) * (schedule.Amount));
+                amount = (accountBalance) * (schedule.Amount);
                 amount = Math.Round(amount / 12, 2);
                 if (schedule.AmountAccountCondition < 0)
                 {

@@ -92,8 +92,8 @@ namespace TorsaTo.Stash.Library
 			}
 			else
 			{
-				MarkOld();
 				MarkNew();
+				MarkOld();
 			}
 		}
 
@@ -405,7 +405,9 @@ namespace TorsaTo.Stash.Library
 			
 			while (dt < dateUntil)
 			{
-				dt = this.NextScheduleDate(dt);
+				DateTime next = this.NextScheduleDate(dt);
+				if (next == dt) break;
+				dt = next;
 				if (dt <= dateUntil) occuredcount++;
 			}
 
@@ -432,6 +434,7 @@ namespace TorsaTo.Stash.Library
 				}
 				else if (_recurrenceType == ScheduleRecurrenceType.Weekly)
 				{
+					if (_days.Length == 0) return dateAfter;
 					if (dateAfter.Date < _begins.Date) return _begins.Date;
 					
 					DateTime datetempAfter = dateAfter.AddDays(1);

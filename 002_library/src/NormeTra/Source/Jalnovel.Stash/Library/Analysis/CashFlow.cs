@@ -91,8 +91,7 @@ namespace TorsaTo.Stash.Library.Analysis
 		{
 			locked = false;
 			Criteria crit = (Criteria)criteria;
-			DateTime end = System.DateTime.Now;
-			end = new DateTime(end.Year, end.Month, DateTime.DaysInMonth(end.Year, end.Month));
+			DateTime end = new DateTime(crit.Year, crit.Month, DateTime.DaysInMonth(crit.Year, crit.Month));
 			DateTime start = new DateTime(end.Year, end.Month, 1);
 			DateTime s = start;
 			int m = 0;
@@ -107,23 +106,24 @@ namespace TorsaTo.Stash.Library.Analysis
 				crit.Budget, s, end);
 
 			// build the income item
-			decimal[] values = new decimal[crit.MonthsBack];
-			TotalItem(crit.Budget.Income, cashFlow, values, crit.Budget);
+			decimal[] values = new decimal[m + 1];
+			TotalItem(crit.Budget.Income, cashFlow, values, crit.Budget, end);
 			List.Add(
 				CashFlowItem.GetCashFlowItem(crit.Budget.Income.Id,
 				crit.Budget.Income.Name, values)
 				);
 
 			// build the expenses item
-			values = new decimal[crit.MonthsBack];
-			TotalItem(crit.Budget.Expenses, cashFlow, values, crit.Budget);
+			values = new decimal[m + 1];
+			TotalItem(crit.Budget.Expenses, cashFlow, values, crit.Budget, end);
 			List.Add(
 				CashFlowItem.GetCashFlowItem(crit.Budget.Expenses.Id,
 				crit.Budget.Expenses.Name, values)
 				);
+			locked = true;
 		}
 
-		private void TotalItem(Item item, CashFlowList cashFlow, decimal[] amounts, Budget budget)
+		private void TotalItem(Item item, CashFlowList cashFlow, decimal[] amounts, Budget budget, DateTime end)
 		{
 			foreach (CashFlow cf in cashFlow)
 			{
@@ -147,7 +147,7 @@ namespace TorsaTo.Stash.Library.Analysis
 				}
 
 				int m = (cf.Date.Year * 12) + cf.Date.Month;
-				int n = (System.DateTime.Now.Year * 12) + System.DateTime.Now.Month;
+				int n = (end.Year * 12) + end.Month;
 				m = amounts.Length - (n - m) - 1;
 				amounts[m] += cf.Amount;
 			}
