@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
@@ -93,6 +94,35 @@ namespace TorsaTo.Stash.Tests
 				Assert.Equal(new[] { "Unable to delete account...", "Confirm that you want to delete this account..." }, session.Messages);
 				Assert.Equal(new[] { "Cheque" }, UiSession.Rows(stash.Grid, "Name"));
 				Assert.Equal(1, AccountList.GetAccountList(session.Filename).Count);
+			}
+		}
+
+		[Fact]
+		public void AccountEditorTellsItsParentOfEachCancelAddSaveAndDelete()
+		{
+			using (UiSession session = new UiSession())
+			{
+				Stash stash = OpenMyStash(session);
+				AccountEditor editor = stash.Find<AccountEditor>("m_AccountEditor");
+				List<string> told = new List<string>();
+				editor.AccountAdded += delegate { told.Add("Added"); };
+				editor.AccountSaved += delegate { told.Add("Saved"); };
+				editor.AccountDeleted += delegate { told.Add("Deleted"); };
+				editor.Cancelled += delegate { told.Add("Cancelled"); };
+				session.Answer = DialogResult.Yes;
+
+				UiSession.Click(stash.Viewer, "Add Account");
+				UiSession.Click(editor, "m_Cancel");
+				UiSession.Click(stash.Viewer, "Add Account");
+				UiSession.Find<Control>(editor, "m_Name").Text = "Cheque";
+				UiSession.Click(editor, "m_Add");
+				UiSession.Click(stash.Viewer, "Edit Account");
+				UiSession.Click(editor, "m_Add");
+				UiSession.Click(stash.Viewer, "Edit Account");
+				UiSession.Click(editor, "m_Delete");
+
+				Assert.Equal(new[] { "Cancelled", "Added", "Saved", "Deleted" }, told);
+				Assert.Empty(UiSession.Rows(stash.Grid, "Name"));
 			}
 		}
 

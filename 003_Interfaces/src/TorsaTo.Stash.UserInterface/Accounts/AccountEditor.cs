@@ -211,6 +211,11 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 
             //fire event so that observers are notified of the change...
             data.OnAccountListUpdated();
+            EventHandler handler = (m_Mode == AccountEditorMode.Add) ? m_AccountAdded : m_AccountSaved;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
 
         private void m_Delete_Click(object sender, EventArgs e)
@@ -238,6 +243,10 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 
             //fire event so that observers are notified of the change...
             data.OnAccountListUpdated();
+            if (m_AccountDeleted != null)
+            {
+                m_AccountDeleted(this, EventArgs.Empty);
+            }
         }
 
         private void m_Cancel_Click(object sender, EventArgs e)
@@ -250,6 +259,10 @@ namespace TorsaTo.Stash.UserInterface.Accounts
             }
 
             Hide();
+            if (m_Cancelled != null)
+            {
+                m_Cancelled(this, EventArgs.Empty);
+            }
         }
     }
 }
