@@ -127,6 +127,23 @@ namespace TorsaTo.Stash.Tests
 		}
 
 		[Fact]
+		public void ActivatingAnotherAccountTellsOfTheSelectedAccount()
+		{
+			using (UiSession session = new UiSession())
+			{
+				NewAccount(session, "Cheque", true, 0m);
+				NewAccount(session, "Visa", false, 0m);
+				Stash stash = OpenMyStash(session);
+				int told = 0;
+				stash.Viewer.SelectedAccountChanged += delegate { told++; };
+
+				stash.Grid.ActiveRow = stash.Grid.Rows[1];
+				Assert.Equal(1, told);
+				Assert.Equal("Visa", stash.Viewer.SelectedAccount.Name);
+			}
+		}
+
+		[Fact]
 		public void ViewTransactionsMergesCashFlowByDateForTheMonthSpunOrTheRangeChosen()
 		{
 			using (UiSession session = new UiSession())

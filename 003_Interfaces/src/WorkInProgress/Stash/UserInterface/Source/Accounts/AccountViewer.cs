@@ -71,6 +71,7 @@ namespace TorsaTo.Stash.UserInterface.Accounts
             if (m_Accounts.Rows.Count > 0)
             {
                 m_Accounts.Rows[0].Selected = true;
+                m_Accounts.ActiveRow = m_Accounts.Rows[0];
             }
             else
             {
@@ -141,6 +142,12 @@ namespace TorsaTo.Stash.UserInterface.Accounts
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                StashApplication.GetStashApplication().Plan.Data.AccountListUpdated -= new EventHandler(Data_AccountListUpdated);
+                StashApplication.GetStashApplication().Plan.Data.AccountTransactionUpdated -= new EventHandler(Data_AccountTransactionUpdated);
+                StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new EventHandler(Data_CashFlowUpdated);
             }
             base.Dispose(disposing);
         }
@@ -506,6 +513,10 @@ namespace TorsaTo.Stash.UserInterface.Accounts
                 if (m_SelectedAccount != null)
 				{
                     m_SelectedAccount = null;
+					if (m_SelectedAccountChanged != null)
+					{
+						m_SelectedAccountChanged(this, EventArgs.Empty);
+					}
 				}
 			}
 			else
@@ -515,6 +526,10 @@ namespace TorsaTo.Stash.UserInterface.Accounts
                 if (account != m_SelectedAccount)
 				{
 					m_SelectedAccount = account;
+					if (m_SelectedAccountChanged != null)
+					{
+						m_SelectedAccountChanged(this, EventArgs.Empty);
+					}
 				}
 			}
 		}
