@@ -92,6 +92,12 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 			{
 				components.Dispose();
 			}
+			if (disposing)
+			{
+				StashApplication.GetStashApplication().Plan.Data.AccountListUpdated -= new EventHandler(Data_AccountListUpdated);
+				StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new EventHandler(Data_CashFlowUpdated);
+				StashApplication.GetStashApplication().Plan.Data.AccountTransactionUpdated -= new EventHandler(Data_AccountTransactionUpdated);
+			}
 			base.Dispose(disposing);
 		}
 		
@@ -494,7 +500,7 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 			m_Transactions.DisplayLayout.Bands[0].Columns[2].Width = 100;
 			m_Transactions.DisplayLayout.Bands[0].Columns["Amount"].CellAppearance.TextHAlign = HAlign.Right;
 			m_Transactions.DisplayLayout.Bands[0].Columns["Amount"].Format = "c";
-			if (_Transactions.Count > 0)
+			if (m_Transactions.Rows.Count > 0)
 			{
 				m_Transactions.Rows[0].Selected = true;
 				EnableDisableTools();
@@ -672,6 +678,8 @@ namespace TorsaTo.Stash.UserInterface.Accounts
             {
                 printer.Print();
             }
+            dlg.Dispose();
+            printer.Dispose();
         }
 
 		private void AddTransaction()
