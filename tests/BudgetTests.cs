@@ -201,6 +201,44 @@ namespace TorsaTo.Stash.Tests
 		}
 
 		[Fact]
+		public void ItemIsNotMovedUnderItselfOrItsOwnItem()
+		{
+			using (UiSession session = Open("Salary", 1000m))
+			{
+				// Salary holds an item of its own
+				session.Plan.Data.Budget.Income.Items[0].Items.NewItem().Name = "Bonus";
+				session.Plan.Data.Budget.Save();
+				session.Plan.Data.OnBudgetUpdated();
+				Click(session, "Edit Item", "Salary");
+				UltraComboEditor parent = UiSession.Field<UltraComboEditor>(Editor(session), "_parentSelect");
+				foreach (string name in new[] { "Salary", "Bonus" })
+				{
+					parent.SelectedItem = parent.Items.First(listItem => listItem.DisplayText == name);
+					Press(session, "_save");
+				}
+				Assert.Equal(new[] { "Unable to save item...", "Unable to save item..." }, session.Messages);
+				Assert.Equal("Bonus", Budget.GetBudget(session.Filename).Income.Items[0].Items[0].Name);
+			}
+		}
+
+		[Fact]
+		public void CancelledEditKeepsTheRemovedSchedule()
+		{
+			using (UiSession session = Open("Salary", 1000m))
+			{
+				session.Plan.Data.Budget.Income.Items[0].Schedule.NewSchedule();
+				session.Plan.Data.Budget.Save();
+				Click(session, "Edit Item", "Salary");
+				Press(session, "_removeSchedule");
+				Press(session, "_cancel");
+
+				// a later save leaves both schedules
+				session.Plan.Data.Budget.Save();
+				Assert.Equal(2, Budget.GetBudget(session.Filename).Income.Items[0].Schedule.Count);
+			}
+		}
+
+		[Fact]
 		public void DeletedItemLeavesTheSummaryAndThePlan()
 		{
 			using (UiSession session = Open("Salary", 1000m))

@@ -30,6 +30,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 		private TorsaTo.Conjecture.Validation.ValidationManager _validationManager;
 		private TorsaTo.Conjecture.Validation.RequiredFieldValidator _nameRequired;
 		private Stash.Library.Item _originalParent = null;
+		private List<Stash.Library.Schedule> _removedSchedules = new List<Stash.Library.Schedule>();
 
 		public ItemEditor()
 		{
@@ -55,6 +56,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 		{
 			if( disposing )
 			{
+				StashApplication.GetStashApplication().Plan.Data.BudgetUpdated -= new System.EventHandler(this.Data_BudgetUpdated);
 				if(components != null)
 				{
 					components.Dispose();
@@ -309,8 +311,19 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			Stash.Library.Item newParent = (Stash.Library.Item) _parentSelect.Value;
 			if (!_originalParent.Equals(newParent))
 			{
+				// an item can't go under itself or one of its own items
+				if (_item.Equals(newParent) || _item.ContainsItem(newParent.Id))
+				{
+					MessageBox.Show("The item could not be saved because its parent is the item itself or one of its own items.\nYou should choose another parent for the item.", "Unable to save item...", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					return;
+				}
 				_originalParent.Items.Remove(_item);
 				newParent.Items.AddItem(_item);
+			}
+			// Drop the schedules removed from the tabs
+			foreach (Stash.Library.Schedule schedule in _removedSchedules)
+			{
+				_item.Schedule.Remove(schedule);
 			}
 			// Save the node
 			StashApplication.GetStashApplication().Plan.Data.Budget.Save();
@@ -348,7 +361,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 		private void OnRemoveSchedule()
 		{
 			Stash.Library.Schedule schedule = ((ScheduleEditor) _scheduleTabs.SelectedTab.TabPage.Controls[0]).Schedule;
-			schedule.Item.Schedule.Remove(schedule);
+			_removedSchedules.Add(schedule);
 			_scheduleTabs.Tabs.Remove(_scheduleTabs.SelectedTab);
 			_removeSchedule.Enabled = (_scheduleTabs.Tabs.Count > 1);
 		}
@@ -419,6 +432,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			_delete.Enabled = !_item.IsNew;
 			// clear the current tabs
 			_scheduleTabs.Tabs.Clear();
+			_removedSchedules.Clear();
 			// bind the various fields
 			_parentSelect.Value = _item.Parent;
 			_name.Text = _item.Name;
