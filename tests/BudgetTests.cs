@@ -239,6 +239,28 @@ namespace TorsaTo.Stash.Tests
 		}
 
 		[Fact]
+		public void WeeklyScheduleBeginsOnItsNextDayAndEndsAtTheEnteredBalance()
+		{
+			using (UiSession session = Open(null, 0m))
+			{
+				DateTime wednesday = MonthStart.AddDays(((int)DayOfWeek.Wednesday - (int)MonthStart.DayOfWeek + 7) % 7);
+				Click(session, "Add Item", "Income");
+				UiSession.Field<UltraTextEditor>(Editor(session), "_name").Text = "Savings";
+				ScheduleEditor schedule = Schedule(session);
+				Field<UltraDateTimeEditor>(schedule, "_occurrsOn").DateTime = wednesday;
+				Field<UltraOptionSet>(schedule, "_recurringType").CheckedIndex = 1;
+				Field<UltraCheckEditor>(schedule, "_monday").Checked = true;
+				Field<UltraComboEditor>(schedule, "_endType").SelectedIndex = 2;
+				Field<UltraComboEditor>(schedule, "_endAccount").Value = session.Plan.Data.AccountList[0];
+				Field<UltraCurrencyEditor>(schedule, "_endAccountBalance").Value = 1500m;
+				Press(session, "_save");
+				Schedule saved = Budget.GetBudget(session.Filename).Income.Items[0].Schedule[0];
+				Assert.Equal(wednesday.AddDays(5), saved.Begins);
+				Assert.Equal(1500m, saved.EndAccountBalance);
+			}
+		}
+
+		[Fact]
 		public void DeletedItemLeavesTheSummaryAndThePlan()
 		{
 			using (UiSession session = Open("Salary", 1000m))

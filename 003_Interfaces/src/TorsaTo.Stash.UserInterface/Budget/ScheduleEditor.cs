@@ -131,6 +131,8 @@ namespace TorsaTo.Stash.UserInterface.Budget
 		{
 			if( disposing )
 			{
+				StashApplication.GetStashApplication().
+					Plan.Data.AccountListUpdated -=new EventHandler(Data_AccountListUpdated);
 				if (components != null) 
 				{
 					components.Dispose();
@@ -1344,6 +1346,8 @@ namespace TorsaTo.Stash.UserInterface.Budget
 				{
 					_schedule.EndType = ScheduleEndType.Account;
 					_schedule.EndAccount = ((Account)_endAccount.Value).Id;
+					//the balance entered is the one the account reaches
+					_schedule.EndAccountCondition = ScheduleEndAccountCondition.Ascending;
 
 					if (_schedule.EndAccountCondition == ScheduleEndAccountCondition.Ascending)
 					{
@@ -1457,8 +1461,14 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 
 					//calculate the difference between the start of the week and the start
-					//of the schedule to set the final begins date
+					//of the schedule to set the begins date
 					_schedule.Begins = _schedule.Begins.AddDays(dayAheadValue - daysPass);
+
+					//a day before the start moves on to the next selected day after it
+					while (_schedule.Begins < _occurrsOn.DateTime.Date || !days.Contains(_schedule.Begins.DayOfWeek))
+					{
+						_schedule.Begins = _schedule.Begins.AddDays(1);
+					}
 				}
 			}
 			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlyDay)
@@ -1846,7 +1856,8 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			set
 			{
 				_schedule = value;
-				this.OnScheduleChanged();
+				//before load the combos are empty: OnLoad binds the schedule once they are filled
+				if (this.Created) this.OnScheduleChanged();
 			}
 		}
 
@@ -1893,6 +1904,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			SetDefaultYearlyRecurrenceOptions();
 
 			//set recurrence options
+			_recurringSchedule.Checked = true;
 			if (_schedule.RecurrenceType == ScheduleRecurrenceType.None)
 			{
 				_recurringSchedule.Checked = false;
