@@ -6,7 +6,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
+using Infragistics.UltraChart.Shared.Styles;
 using Infragistics.Win.UltraWinChart;
 using Infragistics.Win.UltraWinToolbars;
 using TorsaTo.Stash.Library;
@@ -95,6 +97,8 @@ namespace TorsaTo.Stash.Tests
 				module.OnSubCommandClicked(new SubCommandEventArgs(module.SubCommands.Cast<SubCommand>().Single(command => command.Text == "Cash Flow History")));
 				Assert.Equal("Income " + Repeat("0", 11) + " 2000 500 ; Expenses 40 " + Repeat("0", 10) + " 1600 120.5 ",
 					Rows(session, module, "CashFlowAnalysis", "_Chart"));
+				// the empty last column is a margin: the lines plot no point in it
+				Assert.Equal(NullHandling.DontPlot, UiSession.Field<UltraChart>(UiSession.Find<Control>(module, "CashFlowAnalysis"), "_Chart").LineChart.NullHandling);
 				Assert.Equal("Cash Flow History", Combo(module, "Choose Analysis").Value);
 			}
 		}
@@ -124,6 +128,57 @@ namespace TorsaTo.Stash.Tests
 					Rows(session, module, "CashFlowForecast", "_Chart"));
 				DataTable table = (DataTable)UiSession.Field<UltraChart>(UiSession.Find<Control>(module, "CashFlowForecast"), "_Chart").DataSource;
 				Assert.Equal(CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m.Month).Substring(0, 3) + " " + m.Year, table.Columns[1].ColumnName);
+			}
+		}
+
+		[Fact]
+		public void CashFlowForecastHeadsItsMonthsInACultureOfShortMonthNames()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("ja-JP");
+			try
+			{
+				using (UiSession session = new UiSession())
+				{
+					AnalysisModule module = Open(session);
+					Combo(module, "Choose Analysis").SelectedIndex = 3;
+					Assert.Equal("Income " + Repeat("2000", 12) + " ; Expenses " + Repeat("1100", 6) + " " + Repeat("300", 6) + " ",
+						Rows(session, module, "CashFlowForecast", "_Chart"));
+					DataTable table = (DataTable)UiSession.Field<UltraChart>(UiSession.Find<Control>(module, "CashFlowForecast"), "_Chart").DataSource;
+					Assert.Equal(CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(m.Month) + " " + m.Year, table.Columns[1].ColumnName);
+					Assert.Empty(session.Messages);
+				}
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+		}
+
+		// A closed item no longer rebinds its chart when the plan's data changes.
+		[Fact]
+		public void ClosedIncomeBreakdownAndAccountForecastNoLongerFollowThePlansData()
+		{
+			using (UiSession session = new UiSession())
+			{
+				AnalysisModule module = Open(session);
+				Combo(module, "Choose Analysis").SelectedIndex = 4;
+				session.DoEvents();
+				UltraChart[] charts = new UltraChart[2];
+				string[][] items = { new[] { "IncomeBreakdown", "m_Chart" }, new[] { "AccountForecast", "_chart" } };
+				for (int item = 0; item < 2; item++)
+				{
+					Control control = UiSession.Find<Control>(module, items[item][0]);
+					charts[item] = UiSession.Field<UltraChart>(control, items[item][1]);
+					control.Dispose();
+					charts[item].DataSource = null;
+				}
+				session.Plan.Data.OnBudgetUpdated();
+				session.Plan.Data.OnAccountListUpdated();
+				session.Plan.Data.OnAccountTransactionUpdated();
+				session.Plan.Data.OnCashFlowUpdated();
+				Assert.Null(charts[0].DataSource);
+				Assert.Null(charts[1].DataSource);
 			}
 		}
 

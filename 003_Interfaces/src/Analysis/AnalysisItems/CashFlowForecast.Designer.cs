@@ -22,6 +22,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             if (disposing && (components != null))
             {
                 components.Dispose();
+                StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new System.EventHandler(Data_CashFlowUpdated);
             }
             base.Dispose(disposing);
         }

@@ -63,7 +63,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             for (Int32 x = 0; x < numberOfMonths; x++)
             {
                 string monthName = System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.GetMonthName(columnValue.Month);
-                datatable.Columns.Add(monthName.Substring(0, 3) + ' ' + columnValue.Year, typeof(decimal));
+                datatable.Columns.Add(monthName.Substring(0, Math.Min(3, monthName.Length)) + ' ' + columnValue.Year, typeof(decimal));
                 columnValue = columnValue.AddMonths(1);
             }
             datatable.Columns.Add(" ", typeof(decimal));
@@ -168,6 +168,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             {
                 cpd.Print();
             }
+            printDialog.Dispose();
+            cpd.Dispose();
         }
 
         private void Data_CashFlowUpdated(object sender, EventArgs e)

@@ -48,6 +48,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             if (disposing && (components != null))
             {
                 components.Dispose();
+                StashApplication.GetStashApplication().Plan.Data.BudgetUpdated -= new EventHandler(Data_BudgetUpdated);
+                StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new EventHandler(Data_CashFlowUpdated);
             }
             base.Dispose(disposing);
         }
@@ -464,6 +466,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             {
                 doc.Print();
             }
+            pd.Dispose();
+            doc.Dispose();
         }
 
         private void Data_BudgetUpdated(object sender, EventArgs e)

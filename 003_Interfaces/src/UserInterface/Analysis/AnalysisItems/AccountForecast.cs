@@ -214,6 +214,10 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 			if (disposing && components != null)
 			{
 				components.Dispose();
+				StashApplication.GetStashApplication().Plan.Data.BudgetUpdated -= new EventHandler(Data_BudgetUpdated);
+				StashApplication.GetStashApplication().Plan.Data.AccountListUpdated -= new EventHandler(Data_AccountListUpdated);
+				StashApplication.GetStashApplication().Plan.Data.AccountTransactionUpdated -= new EventHandler(Data_AccountTransactionUpdated);
+				StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new EventHandler(Data_CashFlowUpdated);
 			}
 			base.Dispose(disposing);
 		}
@@ -553,6 +557,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 			{
 				document.Print();
 			}		
+			dialog.Dispose();
+			document.Dispose();
 		}
 
 		private void Data_AccountListUpdated(object sender, System.EventArgs e)

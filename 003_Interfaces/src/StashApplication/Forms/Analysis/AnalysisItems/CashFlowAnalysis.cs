@@ -72,6 +72,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 			if (disposing && components != null)
 			{
 				components.Dispose();
+				StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new EventHandler(Data_CashFlowUpdated);
 			}
 			base.Dispose(disposing);
 		}
@@ -111,7 +112,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 				outputTable.Columns.Add(shortName + " " + month.Year, typeof(decimal));
 				month = month.AddMonths(1);
 			}
-			// Add the total column.
+			// Add an empty column, which the lines do not plot, as a margin.
 			outputTable.Columns.Add(" ", typeof(decimal));
 
 			// Convert each CashFlowItem to a row in this table for output.
@@ -233,7 +234,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 			this._Chart.Legend.BackgroundColor = System.Drawing.Color.WhiteSmoke;
 			this._Chart.Legend.BorderThickness = 0;
 			this._Chart.Legend.Visible = true;
-			this._Chart.LineChart.NullHandling = Infragistics.UltraChart.Shared.Styles.NullHandling.Zero;
+			this._Chart.LineChart.NullHandling = Infragistics.UltraChart.Shared.Styles.NullHandling.DontPlot;
 			this._Chart.LineChart.Thickness = 2;
 			this._Chart.Location = new System.Drawing.Point(0, 49);
 			this._Chart.Name = "_Chart";
@@ -400,6 +401,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 			if (dialog.ShowDialog() == DialogResult.OK) {
 				printDocument.Print();
 			}
+			dialog.Dispose();
+			printDocument.Dispose();
 
 		}
 

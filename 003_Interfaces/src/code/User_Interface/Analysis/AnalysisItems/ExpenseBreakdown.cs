@@ -74,6 +74,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
 				{
 					components.Dispose();
 				}
+				StashApplication.GetStashApplication().Plan.Data.BudgetUpdated -= new EventHandler(this.Data_BudgetUpdated);
+				StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new EventHandler(this.Data_CashFlowUpdated);
 			}
 			base.Dispose( disposing );
 		}
@@ -533,6 +535,8 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
       printDialog.Document = doc;
       if (printDialog.ShowDialog() == DialogResult.OK)
         doc.Print();
+      printDialog.Dispose();
+      doc.Dispose();
     }
 
     private void Data_BudgetUpdated(object sender, EventArgs e)
