@@ -34,13 +34,14 @@ namespace TorsaTo.Stash.Tests
 
 		// Expected results worked by hand at 6% a year, 0.5% a month: annuity n = -ln(1 - P*i/R)/ln(1+i),
 		// P = R*(1 - (1+i)^-n)/i, R = P*i/(1 - (1+i)^-n); the amount saved with top-ups at the start of each
-		// month, cents kept monthly; term and top-up from FV = S*(1+i)^n + R*((1+i)^n - 1)/i.
+		// month, cents kept monthly; term and top-up from FV = S*(1+i)^n + R*((1+i)^n - 1)/i; a term
+		// in whole months, rounded up.
 		[Theory]
-		[InlineData("Loan Calculator", 0, "_amountBorrowed=10000;_repaymentAmount=500;_interestRate=6", "_years=1;_months=9")]
+		[InlineData("Loan Calculator", 0, "_amountBorrowed=10000;_repaymentAmount=500;_interestRate=6", "_years=1;_months=10")]
 		[InlineData("Loan Calculator", 1, "_years=3;_months=0;_repaymentAmount=300;_interestRate=6", "_amountBorrowed=9861.30")]
 		[InlineData("Loan Calculator", 2, "_years=2;_months=0;_amountBorrowed=10000;_interestRate=6", "_repaymentAmount=443.21")]
 		[InlineData("Savings Calculator", 0, "_currentSavings=1000;_years=2;_months=0;_repaymentAmount=100;_interestRate=6", "_amountSaved=3683.09")]
-		[InlineData("Savings Calculator", 1, "_currentSavings=1000;_amountSaved=5000;_repaymentAmount=100;_interestRate=6", "_years=2;_months=10")]
+		[InlineData("Savings Calculator", 1, "_currentSavings=1000;_amountSaved=5000;_repaymentAmount=100;_interestRate=6", "_years=2;_months=11")]
 		[InlineData("Savings Calculator", 2, "_currentSavings=1000;_years=2;_months=0;_amountSaved=5000;_interestRate=6", "_repaymentAmount=152.28")]
 		public void EachCalculationShowsTheFormulaResult(string tool, int choice, string typed, string expected)
 		{

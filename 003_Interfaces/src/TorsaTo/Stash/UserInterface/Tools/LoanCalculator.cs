@@ -251,7 +251,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
 			}
 
 			// convert from months to years and months
-			decimal months = Math.Abs(Convert.ToDecimal(nper.Value));
+			decimal months = Math.Ceiling(Math.Abs(Convert.ToDecimal(nper.Value)));
 
 			int years = (int)(months / 12);
 			int remainingMonths = (int)(months - (years * 12));

@@ -664,7 +664,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
       else
       {
         var v = (double)result.Value;
-        if (Double.IsNaN(v) || Double.IsInfinity(v))
+        if (Double.IsNaN(v) || Double.IsInfinity(v) || v < 0)
         {
           DisplayUnableToCalculateError();
           _years.Value = 0;
@@ -672,8 +672,8 @@ namespace TorsaTo.Stash.UserInterface.Tools
         }
         else
         {
-          int years = (int)(v / 12);
-          int months = (int)v - (years * 12);
+          int years = (int)(Math.Ceiling(v) / 12);
+          int months = (int)Math.Ceiling(v) - (years * 12);
           _years.Value = Math.Abs(years);
           _months.Value = Math.Abs(months);
         }
