@@ -321,6 +321,8 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
 				{
 					components.Dispose();
 				}
+				StashApplication.GetStashApplication().Plan.Data.AccountListUpdated -= new EventHandler(Data_AccountListUpdated);
+				StashApplication.GetStashApplication().Plan.Data.BudgetUpdated -= new EventHandler(Data_BudgetUpdated);
 			}
 			base.Dispose( disposing );
 		}

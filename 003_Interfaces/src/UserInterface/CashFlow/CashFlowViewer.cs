@@ -210,7 +210,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 			if (this._cashFlow.FilterItem != null) {
 				transaction.Item = this._cashFlow.FilterItem.Id;
 			}
-			StashApplication.GetStashApplication().Plan.MyCashFlow.AddCashFlow(null);
+			StashApplication.GetStashApplication().Plan.MyCashFlow.AddCashFlow(this._cashFlow.FilterItem);
 		}
 		private void EditCashFlow() {
 			Infragistics.Win.UltraWinDataSource.UltraDataRow row = ((Infragistics.Win.UltraWinDataSource.UltraDataRow)(this.m_CashFlow.ActiveRow.ListObject));
@@ -390,6 +390,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 				if ((this.components != null)) {
 					this.components.Dispose();
 				}
+				StashApplication.GetStashApplication().Plan.Data.CashFlowUpdated -= new System.EventHandler(this.Data_CashFlowUpdated);
 			}
 			base.Dispose(disposing);
 		}
