@@ -222,6 +222,10 @@ namespace TorsaTo.Stash.UserInterface
 
 		private void ShowSubCommands()
 		{
+			for (int i = _subCommands.Controls.Count - 1; i >= 0; i--)
+			{
+				_subCommands.Controls[i].Dispose();
+			}
 			_subCommands.Controls.Clear();
 			for (int i = _current.SubCommands.Count - 1; i >= 0; i--)
 			{
