@@ -85,7 +85,7 @@ namespace TorsaTo.Stash.UserInterface.Common
 				y += 2;
 
 				// then as many rows as the page holds
-				while (_nextRow < _grid.Rows.Count && y + lineHeight <= bounds.Bottom)
+				while (_nextRow < _grid.Rows.Count && (y + lineHeight <= bounds.Bottom || _grid.Rows[_nextRow].Hidden))
 				{
 					UltraGridRow row = _grid.Rows[_nextRow];
 					_nextRow++;
