@@ -260,6 +260,22 @@ namespace TorsaTo.Stash.Tests
 			}
 		}
 
+		// A closed schedule editor no longer lists the accounts again when they change
+		[Fact]
+		public void ClosedScheduleEditorNoLongerFollowsTheAccounts()
+		{
+			using (UiSession session = Open(null, 0m))
+			{
+				Click(session, "Add Item", "Income");
+				ScheduleEditor schedule = Schedule(session);
+				UltraComboEditor accountOut = Field<UltraComboEditor>(schedule, "_accountOut");
+				schedule.Dispose();
+				accountOut.Items.Clear();
+				session.Plan.Data.OnAccountListUpdated();
+				Assert.Empty(accountOut.Items);
+			}
+		}
+
 		[Fact]
 		public void DeletedItemLeavesTheSummaryAndThePlan()
 		{
