@@ -672,8 +672,9 @@ namespace TorsaTo.Stash.UserInterface.Tools
         }
         else
         {
-          int years = (int)(Math.Ceiling(v) / 12);
-          int months = (int)Math.Ceiling(v) - (years * 12);
+          v = Math.Ceiling(v);
+          int years = (int)(v / 12);
+          int months = (int)v - (years * 12);
           _years.Value = Math.Abs(years);
           _months.Value = Math.Abs(months);
         }
