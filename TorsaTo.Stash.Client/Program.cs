@@ -38,23 +38,23 @@ namespace TorsaTo.Stash.Client
 			{
 			}
 
-			string text = string.Empty;
+			string file = string.Empty;
 			if (args.Length == 1)
 			{
-				text = args[0];
+				file = args[0];
 			}
 			
 			// Now run up the application.
 			try
 			{
 				// Run the main application.
-				UserInterface.Stash.Run(text);
+				UserInterface.Stash.Run(file);
 			}
 			catch (Exception ex)
 			{
-				string str = "Sorry, but an error has occured and Stash will be closed down.  You can run Stash again at any time.  If this error persists please contact Stash support.\n" + 
+				string message = "Sorry, but an error has occured and Stash will be closed down.  You can run Stash again at any time.  If this error persists please contact Stash support.\n" + 
 					"Error details: " + ex.Message;
-				MessageBox.Show(str, "Oops! Something has gone wrong!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(message, "Oops! Something has gone wrong!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				ILog log = LogManager.GetLogger(typeof(Startup)); 
 				log.Fatal(ex);
 				Application.Exit();
@@ -65,9 +65,9 @@ namespace TorsaTo.Stash.Client
 		private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
 		{
 			// Show a message to the user and log the exception
-			string str = "Sorry, but an error has occured and Stash will be closed down.  You can run Stash again at any time.  If this error persists please contact Stash support.\n" + 
+			string message = "Sorry, but an error has occured and Stash will be closed down.  You can run Stash again at any time.  If this error persists please contact Stash support.\n" + 
 				"Error details: " + e.Exception.Message;
-			MessageBox.Show(str, "Oops! Something has gone wrong!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			MessageBox.Show(message, "Oops! Something has gone wrong!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			ILog log = LogManager.GetLogger(typeof(Startup)); 
 			log.Fatal(e.Exception);
 			Application.Exit();
