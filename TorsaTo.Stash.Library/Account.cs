@@ -41,8 +41,8 @@ namespace TorsaTo.Stash.Library
 		#region Methods
 		public bool CanBeDeleted(string filename)
 		{
-			AccountDeleteTest account = AccountDeleteTest.GetAccountDeleteTest(filename, m_Id);
-			return (account.CanDelete);
+			AccountDeleteTest test = AccountDeleteTest.GetAccountDeleteTest(filename, m_Id);
+			return (test.CanDelete);
 		}
 		#endregion
 
