@@ -76,9 +76,7 @@ namespace TorsaTo.Stash.Library
 
 		public static StringCollection GetFinancialPlanNames()
 		{
-			StringCollection toReturn = new StringCollection();
-
-			return toReturn;
+			return new StringCollection();
 		}
 
 		public static void DeleteFinancialPlan(string filename)

@@ -100,9 +100,7 @@ namespace TorsaTo.Stash.Library
 
         public static Forecast GetForecastUntilAccountEnd(DateTime from, Guid account)
         {
-            Forecast forecast = new Forecast();
-
-            return forecast;
+            return new Forecast();
         }
 
         protected override void DataPortal_Fetch(object criteria)

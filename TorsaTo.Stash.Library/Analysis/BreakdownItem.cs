@@ -103,8 +103,7 @@ namespace TorsaTo.Stash.Library.Analysis
 		/// <returns>A BreakdownItem object, filled with data.</returns>
 		internal static BreakdownItem GetBreakdownItem(string name, Guid id, decimal amount, decimal scheduled)
 		{
-			BreakdownItem result = new BreakdownItem(name, id, amount, scheduled);
-			return result;
+			return new BreakdownItem(name, id, amount, scheduled);
 		}
 
 		/// <summary>

@@ -29,8 +29,7 @@ namespace TorsaTo.Stash.Library.Analysis
 		{
 			_ItemId = Guid.Empty;
 			_Name = string.Empty;
-			decimal[] amts = new decimal[0];
-			this._Amounts = amts;
+			this._Amounts = new decimal[0];
 		}
 
 		#region Properties
