@@ -605,7 +605,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
 		private void MonthChoiceButton_SpinButtonClick(object sender, Infragistics.Win.UltraWinEditors.SpinButtonClickEventArgs e)
 		{
 			DateTime tDate = new DateTime(_monthChoiceYear,_monthChoiceMonth,1);
-			if(e.ButtonType == Infragistics.Win.UltraWinEditors.SpinButtonItem.Next)
+			if(e.ButtonType == Infragistics.Win.UltraWinEditors.SpinButtonItem.NextItem)
 			{
 				tDate = tDate.AddMonths(1);
 			}

@@ -370,7 +370,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
 				return;
 
 			// the up/down buttons
-			if (e.ButtonType == Infragistics.Win.UltraWinEditors.SpinButtonItem.Decrement)
+			if (e.ButtonType == Infragistics.Win.UltraWinEditors.SpinButtonItem.NextItem)
 			{	// incrementing down
 
 				int currentValue = (int)_years.Value;
@@ -400,7 +400,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
 				return;
 
 			// the up/down buttons
-			if (e.ButtonType == Infragistics.Win.UltraWinEditors.SpinButtonItem.Decrement)
+			if (e.ButtonType == Infragistics.Win.UltraWinEditors.SpinButtonItem.NextItem)
 			{	// incrementing down
 
 				int currentValue = (int)_months.Value;
