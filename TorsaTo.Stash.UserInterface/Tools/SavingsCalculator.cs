@@ -183,7 +183,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
       // 
       // _calculate
       // 
-      this._calculate.ButtonStyle = Infragistics.Win.UIElementButtonStyle.WindowsVista;
+      this._calculate.ButtonStyle = Infragistics.Win.UIElementButtonStyle.WindowsVistaButton;
       this._calculate.Location = new System.Drawing.Point(6, 232);
       this._calculate.Name = "_calculate";
       this._calculate.ShowFocusRect = false;
