@@ -119,10 +119,10 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 						recurseItem = recurseItem.Parent;
 					}
 					if (recurseItem == data.Budget.Income) {
-						income = ((decimal)((income + ((decimal)(totals[id])))));
+						income = (income + ((decimal)(totals[id])));
 					}
 					if (recurseItem == data.Budget.Expenses) {
-						expense = ((decimal)((expense + ((decimal)(totals[id])))));
+						expense = (expense + ((decimal)(totals[id])));
 					}
 				}
 				this.RecurseAddItemsToDatasource(totals, data.Budget.Income, 0, data_source);
@@ -189,7 +189,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 				return;
 			}
 			// If it's an item then disable...
-			if (((System.Type)(row.Tag.GetType())) == typeof(Item)) {
+			if (row.Tag.GetType() == typeof(Item)) {
 				this.m_CashFlowToolbars.Tools["Edit Cash Flow"].SharedProps.Enabled = false;
 				this.m_CashFlowToolbars.Tools["Delete Cash Flow"].SharedProps.Enabled = false;
 				return;

@@ -19,7 +19,7 @@ namespace TorsaTo.Stash.UserInterface.Interfaces
 		{
 		}
 
-		public SubCommand(string text) : this(text, (object)null)
+		public SubCommand(string text) : this(text, null)
 		{
 		}
 

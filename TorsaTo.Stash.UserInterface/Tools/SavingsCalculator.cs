@@ -568,7 +568,7 @@ namespace TorsaTo.Stash.UserInterface.Tools
 
     private decimal Rate
     {
-      get { return ((decimal)this._interestRate.Value / 100) / 12; }
+      get { return (this._interestRate.Value / 100) / 12; }
     }
 
     private decimal Fv
