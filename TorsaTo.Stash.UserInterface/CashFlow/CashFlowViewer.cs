@@ -65,8 +65,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 			if (date_end < date_start) {
 				return null;
 			}
-			CashFlowList cashFlow_list = CashFlowList.GetCashFlowList(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename, StashApplication.GetStashApplication().Plan.Data.Budget, date_start, date_end);
-			return cashFlow_list;
+			return CashFlowList.GetCashFlowList(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename, StashApplication.GetStashApplication().Plan.Data.Budget, date_start, date_end);
 		}
 		
 		private Infragistics.Win.UltraWinDataSource.UltraDataSource GetUltraDataSourceFromCashFlowList(CashFlowList cashFlow) {
@@ -85,7 +84,6 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 					cash_flow = cashFlow[i];
 					row.Tag = cash_flow;
 					item = StashApplication.GetStashApplication().Plan.Data.Budget.GetItem(cash_flow.Item);
-					string item_name = item.Name;
 					row["Item"] = item.Name;
 					row["Date"] = cash_flow.Date;
 					row["Description"] = cash_flow.Description;
