@@ -67,7 +67,7 @@ internal class StashApplication : TorsaTo.Stash.UserInterface.Interfaces.IStashA
 
         TorsaTo.Conjecture.Splash.SplashScreen.ShowSplashScreen(_mainForm, System.Drawing.Image.FromStream(this.GetType().Assembly.GetManifestResourceStream("TorsaTo.Stash.UserInterface.Resources.splash.jpg")), 5);
 
-        Infragistics.Win.UltraWinChart.UltraChart l = new Infragistics.Win.UltraWinChart.UltraChart();
+        Infragistics.Win.UltraWinChart.UltraChart chart = new Infragistics.Win.UltraWinChart.UltraChart();
 
         // start the form
 
@@ -92,8 +92,8 @@ internal class StashApplication : TorsaTo.Stash.UserInterface.Interfaces.IStashA
             return;
         }
         // Write the name of plan file to the recent.txt file in the applicaiton data path
-        string _filename = Stash.LocalDataPath + "recent.txt";
-        StreamWriter writer = File.CreateText(_filename);
+        string recent = Stash.LocalDataPath + "recent.txt";
+        StreamWriter writer = File.CreateText(recent);
         writer.WriteLine(filename);
         writer.Flush();
         writer.Close();
@@ -227,9 +227,9 @@ internal class StashApplication : TorsaTo.Stash.UserInterface.Interfaces.IStashA
     {
         // Create A Unique Mutex For The User
 
-        bool createdNew = false;
+        bool initiallyOwned = false;
 
-        _singletonMutex = new System.Threading.Mutex(createdNew, Environment.UserName + "." + System.Windows.Forms.Application.ProductName + "." + System.Windows.Forms.Application.ProductVersion);
+        _singletonMutex = new System.Threading.Mutex(initiallyOwned, Environment.UserName + "." + System.Windows.Forms.Application.ProductName + "." + System.Windows.Forms.Application.ProductVersion);
         _isSingleton = _singletonMutex.WaitOne(0, false);
 
 		return(_isSingleton);
