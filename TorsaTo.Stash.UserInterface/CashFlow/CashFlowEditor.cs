@@ -249,8 +249,8 @@ namespace TorsaTo.Stash.UserInterface.CashFlow
                 {
                     if (item.DataValue.GetType() == typeof(TorsaTo.Stash.Library.Item))
                     {
-                        TorsaTo.Stash.Library.Item I = (TorsaTo.Stash.Library.Item)item.DataValue;
-                        if (I.Id == selectedItem)
+                        TorsaTo.Stash.Library.Item compareItem = (TorsaTo.Stash.Library.Item)item.DataValue;
+                        if (compareItem.Id == selectedItem)
                         {
                             m_Item.Value = item.DataValue;
                             itemSelected = true;
