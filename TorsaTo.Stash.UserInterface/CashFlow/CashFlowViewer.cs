@@ -65,8 +65,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 			if (date_end < date_start) {
 				return null;
 			}
-			CashFlowList cashFlow_list = CashFlowList.GetCashFlowList(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename, StashApplication.GetStashApplication().Plan.Data.Budget, date_start, date_end);
-			return cashFlow_list;
+			return CashFlowList.GetCashFlowList(StashApplication.GetStashApplication().Plan.Data.FinancialPlan.Filename, StashApplication.GetStashApplication().Plan.Data.Budget, date_start, date_end);
 		}
 		
 		private Infragistics.Win.UltraWinDataSource.UltraDataSource GetUltraDataSourceFromCashFlowList(CashFlowList cashFlow) {
@@ -85,7 +84,6 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 					cash_flow = cashFlow[i];
 					row.Tag = cash_flow;
 					item = StashApplication.GetStashApplication().Plan.Data.Budget.GetItem(cash_flow.Item);
-					string item_name = item.Name;
 					row["Item"] = item.Name;
 					row["Date"] = cash_flow.Date;
 					row["Description"] = cash_flow.Description;
@@ -119,10 +117,10 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 						recurseItem = recurseItem.Parent;
 					}
 					if (recurseItem == data.Budget.Income) {
-						income = ((decimal)((income + ((decimal)(totals[id])))));
+						income = (income + ((decimal)(totals[id])));
 					}
 					if (recurseItem == data.Budget.Expenses) {
-						expense = ((decimal)((expense + ((decimal)(totals[id])))));
+						expense = (expense + ((decimal)(totals[id])));
 					}
 				}
 				this.RecurseAddItemsToDatasource(totals, data.Budget.Income, 0, data_source);
@@ -189,7 +187,7 @@ namespace TorsaTo.Stash.UserInterface.CashFlow {
 				return;
 			}
 			// If it's an item then disable...
-			if (((System.Type)(row.Tag.GetType())) == typeof(Item)) {
+			if (row.Tag.GetType() == typeof(Item)) {
 				this.m_CashFlowToolbars.Tools["Edit Cash Flow"].SharedProps.Enabled = false;
 				this.m_CashFlowToolbars.Tools["Delete Cash Flow"].SharedProps.Enabled = false;
 				return;
