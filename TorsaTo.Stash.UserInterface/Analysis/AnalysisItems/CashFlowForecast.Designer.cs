@@ -126,7 +126,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             this._Chart.Legend.BackgroundColor = System.Drawing.Color.WhiteSmoke;
             this._Chart.Legend.BorderThickness = 0;
             this._Chart.Legend.Visible = true;
-            this._Chart.LineChart.NullHandling = Infragistics.UltraChart.Shared.Styles.NullHandling.DoNotPlot;
+            this._Chart.LineChart.NullHandling = Infragistics.UltraChart.Shared.Styles.NullHandling.DontPlot;
             this._Chart.LineChart.Thickness = 2;
             this._Chart.Location = new System.Drawing.Point(0, 49);
             this._Chart.Name = "_Chart";
