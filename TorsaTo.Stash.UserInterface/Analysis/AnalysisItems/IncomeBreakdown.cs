@@ -326,7 +326,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             valueList1.ValueListItems.Add(valueListItem1);
             valueList1.ValueListItems.Add(valueListItem2);
             comboBoxTool2.ValueList = valueList1;
-            controlContainerTool2.Control = (Control)this._monthChoice;
+            controlContainerTool2.Control = this._monthChoice;
             controlContainerTool2.SharedProps.Caption = "For:";
             buttonTool2.SharedProps.Caption = "Print";
             this.m_Toolbars.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
