@@ -724,7 +724,7 @@ namespace TorsaTo.Stash.UserInterface.Accounts
 			UltraDataSource _TransDataSource = (UltraDataSource) m_Transactions.DataSource;
 			if (_TransDataSource.Rows[m_Transactions.ActiveRow.ListIndex].Tag.GetType() == typeof(CashFlow))
 			{
-				CashFlow _Account = (CashFlow)_TransDataSource.Rows[m_Transactions.ActiveRow.ListIndex].Tag;
+				CashFlow _Flow = (CashFlow)_TransDataSource.Rows[m_Transactions.ActiveRow.ListIndex].Tag;
 				_DisplayOnCashFlowUpdate = true;
 				StashApplication.GetStashApplication().Plan.Data.OnCashFlowUpdated();
 			} else {
