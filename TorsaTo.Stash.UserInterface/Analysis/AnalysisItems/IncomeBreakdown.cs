@@ -282,9 +282,9 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             this.m_Chart.Size = new System.Drawing.Size(528, 343);
             this.m_Chart.TabIndex = 0;
             this.m_Chart.TitleBottom.Visible = false;
-            this.m_Chart.TitleTop.Font = new System.Drawing.Font("Microsoft Sans	Serif", 12F);
+            this.m_Chart.TitleTop.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
             this.m_Chart.TitleTop.Text = "Income Breakdown";
-            this.m_Chart.Tooltips.Font = new System.Drawing.Font("Microsoft Sans	Serif", 7.8F);
+            this.m_Chart.Tooltips.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.8F);
             this.m_Chart.Tooltips.FormatString = "<SERIES_LABEL> <DATA_VALUE:c>";
             this.m_Chart.Tooltips.HighlightDataPoint = false;
             this.m_Chart.Tooltips.UseControl = false;
