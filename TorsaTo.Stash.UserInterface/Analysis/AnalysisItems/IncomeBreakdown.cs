@@ -282,9 +282,9 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             this.m_Chart.Size = new System.Drawing.Size(528, 343);
             this.m_Chart.TabIndex = 0;
             this.m_Chart.TitleBottom.Visible = false;
-            this.m_Chart.TitleTop.Font = new System.Drawing.Font("Microsoft Sans	Serif", 12F);
+            this.m_Chart.TitleTop.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F);
             this.m_Chart.TitleTop.Text = "Income Breakdown";
-            this.m_Chart.Tooltips.Font = new System.Drawing.Font("Microsoft Sans	Serif", 7.8F);
+            this.m_Chart.Tooltips.Font = new System.Drawing.Font("Microsoft Sans Serif", 7.8F);
             this.m_Chart.Tooltips.FormatString = "<SERIES_LABEL> <DATA_VALUE:c>";
             this.m_Chart.Tooltips.HighlightDataPoint = false;
             this.m_Chart.Tooltips.UseControl = false;
@@ -326,7 +326,7 @@ namespace TorsaTo.Stash.UserInterface.Analysis.AnalysisItems
             valueList1.ValueListItems.Add(valueListItem1);
             valueList1.ValueListItems.Add(valueListItem2);
             comboBoxTool2.ValueList = valueList1;
-            controlContainerTool2.Control = (Control)this._monthChoice;
+            controlContainerTool2.Control = this._monthChoice;
             controlContainerTool2.SharedProps.Caption = "For:";
             buttonTool2.SharedProps.Caption = "Print";
             this.m_Toolbars.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
