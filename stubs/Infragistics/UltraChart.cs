@@ -17,7 +17,7 @@ namespace Infragistics.UltraChart.Shared.Styles
 	public enum ChartType { ColumnChart, BarChart, LineChart, PieChart, AreaChart }
 	public enum TextOrientation { Horizontal, VerticalLeftFacing, VerticalRightFacing, Custom }
 	public enum LineDrawStyle { Solid, Dash, Dot, DashDot }
-	public enum NullHandling { Zero, DontPlot, DoNotPlot = DontPlot, InterpolateSimple }
+	public enum NullHandling { Zero, DontPlot, InterpolateSimple }
 	public enum ColorModels { LinearRange, CustomLinear, CustomSkin, Office2007Style }
 }
 

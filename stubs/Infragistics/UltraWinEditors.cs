@@ -11,7 +11,7 @@ using Infragistics.Win.UltraWinMaskedEdit;
 namespace Infragistics.Win.UltraWinEditors
 {
 	// The down arrow moves to the next item, the up arrow to the previous one.
-	public enum SpinButtonItem { NextItem, PreviousItem, Next = NextItem, Decrement = NextItem }
+	public enum SpinButtonItem { NextItem, PreviousItem }
 
 	public class SpinButtonClickEventArgs : EventArgs
 	{

@@ -24,7 +24,7 @@ namespace Infragistics.Win
 	public enum VAlign { Default, Top, Middle, Bottom }
 	public enum GradientStyle { Default, None, Vertical, Horizontal }
 	public enum UIElementBorderStyle { Default, None, Solid }
-	public enum UIElementButtonStyle { Default, Button3D, ButtonSoft, FlatBorderless, Office2003Button, WindowsVista, WindowsVistaButton }
+	public enum UIElementButtonStyle { Default, Button3D, ButtonSoft, FlatBorderless, Office2003Button, WindowsVistaButton }
 	public enum DropDownStyle { Default, DropDown, DropDownList }
 
 	public class FontData
