@@ -103,9 +103,7 @@ namespace TorsaTo.Stash.Library
 
     public enum ScheduleEndAccountCondition{
         TargetBalance,
-        Descending = TargetBalance,
-        SpecificBalance,
-        Ascending = SpecificBalance
+        SpecificBalance
     }
 
     public enum ScheduleAmountType
@@ -138,13 +136,9 @@ namespace TorsaTo.Stash.Library
         Daily,
         Weekly,
         Monthly,
-        MonthlyDay = Monthly,
         MonthlySpecialized,
-        MonthlyWeek = MonthlySpecialized,
         Yearly,
-        YearlyDay = Yearly,
-        YearlySpecialized,
-        YearlyWeek = YearlySpecialized
+        YearlySpecialized
     }
 
     public enum ScheduleMonthlyOrdinal
@@ -160,7 +154,6 @@ namespace TorsaTo.Stash.Library
     {
         Day,
         WeekDay,
-        Weekday = WeekDay,
         WeekendDay,
         Sunday,
         Monday,

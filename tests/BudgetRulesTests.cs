@@ -77,19 +77,19 @@ namespace TorsaTo.Stash.Tests
 			Assert.Equal(Dates("2030-01-07", "2030-01-10", "2030-01-21", "2030-01-24"), Occurrences(weekly, weekly.Begins, 4));
 
 			// the 31st falls back to the last day of shorter months
-			Schedule monthlyDay = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 31), 1);
+			Schedule monthlyDay = NewSchedule(_budget.Income, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 31), 1);
 			Assert.Equal(Dates("2030-01-31", "2030-02-28", "2030-03-31", "2030-04-30"), Occurrences(monthlyDay, monthlyDay.Begins, 4));
 
-			Schedule lastFriday = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyWeek, new DateTime(2030, 1, 25), 1);
+			Schedule lastFriday = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlySpecialized, new DateTime(2030, 1, 25), 1);
 			lastFriday.RecurrenceOrdinal = ScheduleMonthlyOrdinal.Last;
 			lastFriday.RecurrenceWeekDay = ScheduleMonthlyWeekDay.Friday;
 			Assert.Equal(Dates("2030-01-25", "2030-02-22", "2030-03-29"), Occurrences(lastFriday, lastFriday.Begins, 3));
 
-			Schedule yearlyDay = NewSchedule(_budget.Income, ScheduleRecurrenceType.YearlyDay, new DateTime(2030, 3, 15), 0);
+			Schedule yearlyDay = NewSchedule(_budget.Income, ScheduleRecurrenceType.Yearly, new DateTime(2030, 3, 15), 0);
 			Assert.Equal(Dates("2031-03-15", "2032-03-15"), Occurrences(yearlyDay, new DateTime(2031, 3, 15), 2));
 
 			// the first Monday of September, seen from a year where it is the 1st
-			Schedule yearlyWeek = NewSchedule(_budget.Income, ScheduleRecurrenceType.YearlyWeek, new DateTime(2030, 9, 2), 0);
+			Schedule yearlyWeek = NewSchedule(_budget.Income, ScheduleRecurrenceType.YearlySpecialized, new DateTime(2030, 9, 2), 0);
 			yearlyWeek.RecurrenceWeekDay = ScheduleMonthlyWeekDay.Monday;
 			Assert.Equal(Dates("2031-09-01", "2032-09-06"), Occurrences(yearlyWeek, new DateTime(2031, 9, 1), 2));
 
@@ -106,15 +106,15 @@ namespace TorsaTo.Stash.Tests
 			Account savings = NewAccount("Savings", 0m);
 			savings.TargetBalance = 250m;
 			_accounts.Save();
-			Schedule never = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 1), 1);
-			Schedule date = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 1), 1);
+			Schedule never = NewSchedule(_budget.Income, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 1), 1);
+			Schedule date = NewSchedule(_budget.Income, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 1), 1);
 			date.EndType = ScheduleEndType.Date;
 			date.EndDate = new DateTime(2030, 3, 15);
-			Schedule times = NewSchedule(_budget.Expenses, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 1), 1);
+			Schedule times = NewSchedule(_budget.Expenses, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 1), 1);
 			times.EndType = ScheduleEndType.NumberOfTimes;
 			times.EndNumberOfTimes = 2;
 			// paid into the account until it reaches its target balance
-			Schedule account = NewSchedule(_budget.Neutral, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 1), 1);
+			Schedule account = NewSchedule(_budget.Neutral, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 1), 1);
 			account.EndType = ScheduleEndType.Account;
 			account.EndAccount = savings.Id;
 			account.AccountIn = savings.Id;
@@ -138,13 +138,13 @@ namespace TorsaTo.Stash.Tests
 			Account cheque = NewAccount("Cheque", 500m);
 			_accounts.Save();
 			// 6% a year of the savings paid into them each month
-			Schedule interest = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 1), 1);
+			Schedule interest = NewSchedule(_budget.Income, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 1), 1);
 			interest.AmountType = ScheduleAmountType.Interest;
 			interest.Amount = 0.06m;
 			interest.AmountAccount = savings.Id;
 			interest.AccountIn = savings.Id;
 			// a tenth of the cheque account spent each month
-			Schedule percent = NewSchedule(_budget.Expenses, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 15), 1);
+			Schedule percent = NewSchedule(_budget.Expenses, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 15), 1);
 			percent.AmountType = ScheduleAmountType.Percent;
 			percent.Amount = 0.1m;
 			percent.AmountAccount = cheque.Id;
@@ -160,7 +160,7 @@ namespace TorsaTo.Stash.Tests
 		[Fact]
 		public void DescriptionTellsAmountAndRecurrence()
 		{
-			Schedule monthly = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyDay, new DateTime(2030, 1, 21), 2);
+			Schedule monthly = NewSchedule(_budget.Income, ScheduleRecurrenceType.Monthly, new DateTime(2030, 1, 21), 2);
 			monthly.Amount = 12.5m;
 			Assert.Equal(12.5m.ToString("c") + " starting on " + monthly.Begins.ToString("d") + " and recurring on the 21st day of every 2 months.", monthly.ToDescriptiveString());
 
@@ -178,9 +178,9 @@ namespace TorsaTo.Stash.Tests
 		public void SummaryGrandTotalsAddEachItemToItsParents()
 		{
 			DateTime monthStart = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
-			Schedule salary = NewSchedule(_budget.Income, ScheduleRecurrenceType.MonthlyDay, monthStart, 1);
+			Schedule salary = NewSchedule(_budget.Income, ScheduleRecurrenceType.Monthly, monthStart, 1);
 			salary.Amount = 100m;
-			Schedule bonus = NewSchedule(salary.Item, ScheduleRecurrenceType.MonthlyDay, monthStart, 1);
+			Schedule bonus = NewSchedule(salary.Item, ScheduleRecurrenceType.Monthly, monthStart, 1);
 			bonus.Amount = 10m;
 			_budget.Save();
 			foreach (Item item in new[] { salary.Item, bonus.Item })

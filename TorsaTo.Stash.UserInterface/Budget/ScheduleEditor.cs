@@ -1243,7 +1243,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 				_schedule.EndType = ScheduleEndType.Never;
 				_schedule.EndAccount = Guid.Empty;
 				_schedule.EndAccountBalance = 0;
-				_schedule.EndAccountCondition = ScheduleEndAccountCondition.Descending;
+				_schedule.EndAccountCondition = ScheduleEndAccountCondition.TargetBalance;
 				_schedule.EndDate = DateTime.MaxValue;
 				_schedule.EndNumberOfTimes = 0;
 			}
@@ -1282,7 +1282,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 				{
 					if (_monthlyNormal.Checked)
 					{
-						_schedule.RecurrenceType = ScheduleRecurrenceType.MonthlyDay;
+						_schedule.RecurrenceType = ScheduleRecurrenceType.Monthly;
 						_schedule.DayOfMonth = (int)_monthlyDay.Value;
 						_schedule.RecurrenceFrequency = (int)_monthlyFrequency.Value;
 						_schedule.RecurrenceOrdinal = ScheduleMonthlyOrdinal.First;
@@ -1291,7 +1291,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 					else
 					{
-						_schedule.RecurrenceType = ScheduleRecurrenceType.MonthlyWeek;
+						_schedule.RecurrenceType = ScheduleRecurrenceType.MonthlySpecialized;
 						_schedule.DayOfMonth = 0;
 						_schedule.RecurrenceFrequency = (int)_monthlySpecialFrequency.Value;
 						_schedule.RecurrenceOrdinal = (ScheduleMonthlyOrdinal)_monthlyOrdinal.SelectedIndex;
@@ -1303,7 +1303,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 				{
 					if (_yearlyNormal.Checked)
 					{
-						_schedule.RecurrenceType = ScheduleRecurrenceType.YearlyDay;
+						_schedule.RecurrenceType = ScheduleRecurrenceType.Yearly;
 						_schedule.RecurrenceFrequency = 0;
 						_schedule.DayOfMonth = (int)_yearlyDay.Value;
 						_schedule.Month = (int)_yearlyMonth.Value;
@@ -1313,7 +1313,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 					else
 					{
-						_schedule.RecurrenceType = ScheduleRecurrenceType.YearlyWeek;
+						_schedule.RecurrenceType = ScheduleRecurrenceType.YearlySpecialized;
 						_schedule.RecurrenceFrequency = 0;
 						_schedule.DayOfMonth = 0;
 						_schedule.Month = (int)_yearlySpecialMonth.Value;
@@ -1329,7 +1329,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					_schedule.EndType = ScheduleEndType.Never;
 					_schedule.EndAccount = Guid.Empty;
 					_schedule.EndAccountBalance = 0;
-					_schedule.EndAccountCondition = ScheduleEndAccountCondition.Descending;
+					_schedule.EndAccountCondition = ScheduleEndAccountCondition.TargetBalance;
 					_schedule.EndDate = DateTime.MaxValue;
 					_schedule.EndNumberOfTimes = 0;
 				}
@@ -1338,7 +1338,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					_schedule.EndType = ScheduleEndType.Date;
 					_schedule.EndAccount = Guid.Empty;
 					_schedule.EndAccountBalance = 0;
-					_schedule.EndAccountCondition = ScheduleEndAccountCondition.Descending;
+					_schedule.EndAccountCondition = ScheduleEndAccountCondition.TargetBalance;
 					_schedule.EndDate = _endDate.DateTime.Date;
 					_schedule.EndNumberOfTimes = 0;
 				}
@@ -1347,9 +1347,9 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					_schedule.EndType = ScheduleEndType.Account;
 					_schedule.EndAccount = ((Account)_endAccount.Value).Id;
 					//the balance entered is the one the account reaches
-					_schedule.EndAccountCondition = ScheduleEndAccountCondition.Ascending;
+					_schedule.EndAccountCondition = ScheduleEndAccountCondition.SpecificBalance;
 
-					if (_schedule.EndAccountCondition == ScheduleEndAccountCondition.Ascending)
+					if (_schedule.EndAccountCondition == ScheduleEndAccountCondition.SpecificBalance)
 					{
 						if (!data.AccountList.GetAccount(_schedule.EndAccount).Debit)
 						{
@@ -1372,7 +1372,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					_schedule.EndType = ScheduleEndType.NumberOfTimes;
 					_schedule.EndAccount = Guid.Empty;
 					_schedule.EndAccountBalance = 0;
-					_schedule.EndAccountCondition = ScheduleEndAccountCondition.Descending;
+					_schedule.EndAccountCondition = ScheduleEndAccountCondition.TargetBalance;
 					_schedule.EndDate = _endDate.DateTime.Date;
 					_schedule.EndNumberOfTimes = (int)_numberOfTimes.Value;
 				}
@@ -1471,7 +1471,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 				}
 			}
-			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlyDay)
+			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.Monthly)
 			{
 				if (_schedule.DayOfMonth != _schedule.Begins.Day)
 				{
@@ -1490,7 +1490,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 				}
 			}
-			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlyWeek)
+			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlySpecialized)
 			{
 
 				//Create a list of days for the schedule to occur on
@@ -1503,7 +1503,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 														   DayOfWeek.Friday, DayOfWeek.Saturday,
 														   DayOfWeek.Sunday });
 				}
-				else if (_schedule.RecurrenceWeekDay == ScheduleMonthlyWeekDay.Weekday)
+				else if (_schedule.RecurrenceWeekDay == ScheduleMonthlyWeekDay.WeekDay)
 				{
 					dayOfWeek.AddRange(new DayOfWeek[] { DayOfWeek.Monday, DayOfWeek.Tuesday, 
 														   DayOfWeek.Wednesday, DayOfWeek.Thursday, 
@@ -1582,7 +1582,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					_schedule.Begins = start;
 				}
 			}
-			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.YearlyDay)
+			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.Yearly)
 			{
 				//Use the current year as no year was entered
 				if (_schedule.Begins.Month != _schedule.Month ||
@@ -1603,7 +1603,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 				}
 			}
-			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.YearlyWeek)
+			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.YearlySpecialized)
 			{
 				//Use the current year as no year was entered
 				_schedule.Begins = new DateTime(DateTime.Now.Year, _schedule.Month, 1);
@@ -1618,7 +1618,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 														   DayOfWeek.Friday, DayOfWeek.Saturday,
 														   DayOfWeek.Sunday });
 				}
-				else if (_schedule.RecurrenceWeekDay == ScheduleMonthlyWeekDay.Weekday)
+				else if (_schedule.RecurrenceWeekDay == ScheduleMonthlyWeekDay.WeekDay)
 				{
 					dayOfWeek.AddRange(new DayOfWeek[] { DayOfWeek.Monday, DayOfWeek.Tuesday, 
 														   DayOfWeek.Wednesday, DayOfWeek.Thursday, 
@@ -1951,12 +1951,12 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					}
 				}
 			}
-			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlyDay ||
-				_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlyWeek)
+			else if (_schedule.RecurrenceType == ScheduleRecurrenceType.Monthly ||
+				_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlySpecialized)
 			{
 				_recurringType.CheckedIndex = 2;
 
-				if (_schedule.RecurrenceType == ScheduleRecurrenceType.MonthlyDay)
+				if (_schedule.RecurrenceType == ScheduleRecurrenceType.Monthly)
 				{
 					_monthlyNormal.Checked = true;
 					_monthlyDay.Value = _schedule.DayOfMonth;
@@ -1974,7 +1974,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			{
 				_recurringType.CheckedIndex = 3;
 
-				if (_schedule.RecurrenceType == ScheduleRecurrenceType.YearlyDay)
+				if (_schedule.RecurrenceType == ScheduleRecurrenceType.Yearly)
 				{
 					_yearlyNormal.Checked = true;
 					_yearlyMonth.Value = _schedule.Month;
@@ -2250,7 +2250,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			_monthlyOrdinal.Items.Add(ScheduleMonthlyOrdinal.Last, "last");
 
 			_monthlyWeekDay.Items.Add(ScheduleMonthlyWeekDay.Day, "day");
-			_monthlyWeekDay.Items.Add(ScheduleMonthlyWeekDay.Weekday, "weekday");
+			_monthlyWeekDay.Items.Add(ScheduleMonthlyWeekDay.WeekDay, "weekday");
 			_monthlyWeekDay.Items.Add(ScheduleMonthlyWeekDay.WeekendDay, "weekend day");
 			_monthlyWeekDay.Items.Add(ScheduleMonthlyWeekDay.Sunday, "Sunday");
 			_monthlyWeekDay.Items.Add(ScheduleMonthlyWeekDay.Monday, "Monday");
@@ -2267,7 +2267,7 @@ namespace TorsaTo.Stash.UserInterface.Budget
 			_yearlyOrdinal.Items.Add(ScheduleMonthlyOrdinal.Last, "last");
 
 			_yearlyDayOfWeek.Items.Add(ScheduleMonthlyWeekDay.Day, "day");
-			_yearlyDayOfWeek.Items.Add(ScheduleMonthlyWeekDay.Weekday, "weekday");
+			_yearlyDayOfWeek.Items.Add(ScheduleMonthlyWeekDay.WeekDay, "weekday");
 			_yearlyDayOfWeek.Items.Add(ScheduleMonthlyWeekDay.WeekendDay, "weekend day");
 			_yearlyDayOfWeek.Items.Add(ScheduleMonthlyWeekDay.Sunday, "Sunday");
 			_yearlyDayOfWeek.Items.Add(ScheduleMonthlyWeekDay.Monday, "Monday");
