@@ -1348,21 +1348,13 @@ namespace TorsaTo.Stash.UserInterface.Budget
 					_schedule.EndAccount = ((Account)_endAccount.Value).Id;
 					//the balance entered is the one the account reaches
 					_schedule.EndAccountCondition = ScheduleEndAccountCondition.SpecificBalance;
-
-					if (_schedule.EndAccountCondition == ScheduleEndAccountCondition.SpecificBalance)
+					if (!data.AccountList.GetAccount(_schedule.EndAccount).Debit)
 					{
-						if (!data.AccountList.GetAccount(_schedule.EndAccount).Debit)
-						{
-							_schedule.EndAccountBalance = -_endAccountBalance.Value;
-						}
-						else
-						{
-							_schedule.EndAccountBalance = _endAccountBalance.Value;
-						}
+						_schedule.EndAccountBalance = -_endAccountBalance.Value;
 					}
 					else
 					{
-						_schedule.EndAccountBalance = 0;
+						_schedule.EndAccountBalance = _endAccountBalance.Value;
 					}
 					_schedule.EndDate = _endDate.DateTime.Date;
 					_schedule.EndNumberOfTimes = 0;
